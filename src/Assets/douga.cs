@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Douga : MonoBehaviour {
+
+    void Start()
+    {
+    }
+    
+	public void startDougaKakunin()
+    {
+    }
+}
