@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using System;
-using System.Numerics;
+using BigInteger = System.Numerics.BigInteger;
 using TMPro;
 
 public partial class BattleManager : MonoBehaviour

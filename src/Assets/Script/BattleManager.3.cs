@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Numerics;
+using BigInteger = System.Numerics.BigInteger;
 using UnityEngine.UI;
 
 //バトル画面を管理するスクリプト
@@ -19,9 +19,9 @@ public partial class BattleManager : MonoBehaviour
         data_obj.transform.FindChild("bg").FindChild("0").FindChild("str").GetComponent<Text>().text = "タップ攻撃回数:";
         data_obj.transform.FindChild("bg").FindChild("0").FindChild("cnt").GetComponent<Text>().text = getNumber(save_data.tap_cnt);
         data_obj.transform.FindChild("bg").FindChild("1").FindChild("str").GetComponent<Text>().text = "合計コイン:";
-        data_obj.transform.FindChild("bg").FindChild("1").FindChild("cnt").GetComponent<Text>().text = getNumber(new BigInteger(save_data.coin_total));
+        data_obj.transform.FindChild("bg").FindChild("1").FindChild("cnt").GetComponent<Text>().text = getNumber(BigInteger.Parse(save_data.coin_total));
         data_obj.transform.FindChild("bg").FindChild("2").FindChild("str").GetComponent<Text>().text = "最大コイン:";
-        data_obj.transform.FindChild("bg").FindChild("2").FindChild("cnt").GetComponent<Text>().text = getNumber(new BigInteger(save_data.coin_max));
+        data_obj.transform.FindChild("bg").FindChild("2").FindChild("cnt").GetComponent<Text>().text = getNumber(BigInteger.Parse(save_data.coin_max));
         data_obj.transform.FindChild("bg").FindChild("3").FindChild("str").GetComponent<Text>().text = "倒したモンスター:";
         data_obj.transform.FindChild("bg").FindChild("3").FindChild("cnt").GetComponent<Text>().text = getNumber(save_data.del_enemy_cnt);
         data_obj.transform.FindChild("bg").FindChild("4").FindChild("str").GetComponent<Text>().text = "タップバースト数:";
@@ -37,11 +37,11 @@ public partial class BattleManager : MonoBehaviour
         data_obj.transform.FindChild("bg").FindChild("9").FindChild("str").GetComponent<Text>().text = "合計転生リング数:";
         data_obj.transform.FindChild("bg").FindChild("9").FindChild("cnt").GetComponent<Text>().text = getNumber(save_data.total_kakera_cnt);
         data_obj.transform.FindChild("bg").FindChild("10").FindChild("str").GetComponent<Text>().text = "合計ダメージ:";
-        data_obj.transform.FindChild("bg").FindChild("10").FindChild("cnt").GetComponent<Text>().text = getNumber(new BigInteger(save_data.total_damage));
+        data_obj.transform.FindChild("bg").FindChild("10").FindChild("cnt").GetComponent<Text>().text = getNumber(BigInteger.Parse(save_data.total_damage));
         data_obj.transform.FindChild("bg").FindChild("11").FindChild("str").GetComponent<Text>().text = "最大ダメージ:";
-        data_obj.transform.FindChild("bg").FindChild("11").FindChild("cnt").GetComponent<Text>().text = getNumber(new BigInteger(save_data.max_damage));
+        data_obj.transform.FindChild("bg").FindChild("11").FindChild("cnt").GetComponent<Text>().text = getNumber(BigInteger.Parse(save_data.max_damage));
         data_obj.transform.FindChild("bg").FindChild("12").FindChild("str").GetComponent<Text>().text = "最大ダメージ(秒):";
-        data_obj.transform.FindChild("bg").FindChild("12").FindChild("cnt").GetComponent<Text>().text = getNumber(new BigInteger(save_data.max_dps));
+        data_obj.transform.FindChild("bg").FindChild("12").FindChild("cnt").GetComponent<Text>().text = getNumber(BigInteger.Parse(save_data.max_dps));
         data_obj.transform.FindChild("bg").FindChild("13").FindChild("str").GetComponent<Text>().text = "アイテム召喚回数:";
         data_obj.transform.FindChild("bg").FindChild("13").FindChild("cnt").GetComponent<Text>().text = getNumber(save_data.item_get_cnt);
         data_obj.transform.FindChild("bg").FindChild("14").FindChild("str").GetComponent<Text>().text = "姫の必殺使用回数:";
@@ -226,13 +226,13 @@ public partial class BattleManager : MonoBehaviour
     //最大ダメージ
     public BigInteger getMaxTapDamage()
     {
-        return new BigInteger(save_data.max_damage);
+        return BigInteger.Parse(save_data.max_damage);
     }
 
     //最大秒間ダメージ
     public BigInteger getMaxDps()
     {
-        return new BigInteger(save_data.max_dps);
+        return BigInteger.Parse(save_data.max_dps);
     }
 
     //仲間数

@@ -483,8 +483,8 @@ public partial class BattleManager : MonoBehaviour
             start_voice_time -= 1;
             now_time++;
 			showSecDamage();
-            save_data.total_damage = (new BigInteger(save_data.total_damage) + sec_damage).ToString();
-            BigInteger w_max = new BigInteger(save_data.max_dps);
+            save_data.total_damage = (BigInteger.Parse(save_data.total_damage) + sec_damage).ToString();
+            BigInteger w_max = BigInteger.Parse(save_data.max_dps);
             if (sec_damage > w_max)
             {
                 save_data.max_dps = sec_damage.ToString();

@@ -4,7 +4,7 @@ using TMPro;
 using Area730.Notifications;
 using Area730.Notifications.IOS;
 using UnityEngine.UI;
-using System.Numerics;
+using BigInteger = System.Numerics.BigInteger;
 
 public class Setting : MonoBehaviour
 {

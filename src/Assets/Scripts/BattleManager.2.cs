@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using System.Numerics;
+using BigInteger = System.Numerics.BigInteger;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
@@ -668,7 +668,7 @@ public partial class BattleManager : MonoBehaviour
 			{
 				rand_no = 0;
 			}
-			sns_text = "1秒間に" + getNumber(new BigInteger(getInstance().getSaveData().max_dps)) + "の超ダメージ！！" + "\u0080\n" + save_data.twitter_str[rand_no] + "\u0080\n" + "#超ダメージ姫さま" + "\n";
+			sns_text = "1秒間に" + getNumber(BigInteger.Parse(getInstance().getSaveData().max_dps)) + "の超ダメージ！！" + "\u0080\n" + save_data.twitter_str[rand_no] + "\u0080\n" + "#超ダメージ姫さま" + "\n";
 		}
 		else if (kbn == 1)
 		{

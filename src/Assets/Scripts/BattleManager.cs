@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Numerics;
+using BigInteger = System.Numerics.BigInteger;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using TMPro;
@@ -364,7 +364,7 @@ public partial class BattleManager : MonoBehaviour
         add_100_cnt = 1;
 
 
-        BigInteger temp = new BigInteger(save_data.coin);
+        BigInteger temp = BigInteger.Parse(save_data.coin);
 
         for (int i = 1; i < 100; i++)
         {
@@ -432,7 +432,7 @@ public partial class BattleManager : MonoBehaviour
         add_100_coin = bit;
         add_100_cnt = 1;
 
-        BigInteger temp = new BigInteger(save_data.coin);
+        BigInteger temp = BigInteger.Parse(save_data.coin);
 
         for (int i = 1; i < 100; i++)
         {
@@ -844,7 +844,7 @@ public partial class BattleManager : MonoBehaviour
     #region ボーナスツイート
     public bool checkBuy(BigInteger bint)
     {
-        BigInteger temp = new BigInteger(save_data.coin);
+        BigInteger temp = BigInteger.Parse(save_data.coin);
         return Util.checkDelCoin(temp, bint);
     }
 
@@ -1061,7 +1061,7 @@ public partial class BattleManager : MonoBehaviour
 
     public BigInteger getTotalCoin()
     {
-        return new BigInteger(save_data.coin_total);
+        return BigInteger.Parse(save_data.coin_total);
     }
 
 

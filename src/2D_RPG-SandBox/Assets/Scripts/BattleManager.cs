@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using TMPro;
 using System;
 
-using System.Numerics;
+using BigInteger = System.Numerics.BigInteger;
 
 public partial class BattleManager : MonoBehaviour {
 
@@ -135,8 +135,8 @@ public partial class BattleManager : MonoBehaviour {
 
 	public void showDamage1(int kbn,float bai,Vector2 pos) {
 		if(enemy != null) {
-			BigInteger wdmg = new BigInteger("0");
-			BigInteger wcoin = new BigInteger("0");
+			BigInteger wdmg = BigInteger.Parse("0");
+			BigInteger wcoin = BigInteger.Parse("0");
 			bool clt = false;
 
 			int wcnt = 0;
@@ -166,7 +166,7 @@ public partial class BattleManager : MonoBehaviour {
 				}
 				damage_text_no = Util.getNextNum(damage_text_no, damage_text.Length);
 			}
-			if (wdmg > new BigInteger(save_data.max_damage)) {
+			if (wdmg > BigInteger.Parse(save_data.max_damage)) {
 				save_data.max_damage = wdmg.ToString();
 			}
 			sec_damage += wdmg;
@@ -181,7 +181,7 @@ public partial class BattleManager : MonoBehaviour {
 				damage_text[damage_text_no].GetComponent<DamagePro>().showDamage(getNumber(dmg), pos);
 				damage_text_no = Util.getNextNum(damage_text_no, damage_text.Length);
 			}
-			if (dmg > new BigInteger(save_data.max_damage)) {
+			if (dmg > BigInteger.Parse(save_data.max_damage)) {
 				save_data.max_damage = dmg.ToString();
 			}
 			sec_damage += dmg;
@@ -199,7 +199,7 @@ public partial class BattleManager : MonoBehaviour {
 				damage_text[damage_text_no].GetComponent<DamagePro>().showDamage(getNumber(dmg), pos);
 				damage_text_no = Util.getNextNum(damage_text_no, damage_text.Length);
 			}
-			if (dmg > new BigInteger(save_data.max_damage)) {
+			if (dmg > BigInteger.Parse(save_data.max_damage)) {
 				save_data.max_damage = dmg.ToString();
 			}
 			enemy.GetComponent<Enemy>().setDamage(dmg);
@@ -219,7 +219,7 @@ public partial class BattleManager : MonoBehaviour {
 				}
 				damage_text_no = Util.getNextNum(damage_text_no, damage_text.Length);
 			}
-			if (dmg > new BigInteger(save_data.max_damage)) {
+			if (dmg > BigInteger.Parse(save_data.max_damage)) {
 				save_data.max_damage = dmg.ToString();
 			}
 			sec_damage += dmg;
@@ -319,7 +319,7 @@ public partial class BattleManager : MonoBehaviour {
 		if (save_data.hime_skill[9] == 1) {
 			wint = Util.byBigInteger(wint, 100.0f);
 		}
-		BigInteger wint2 = new BigInteger("0");
+		BigInteger wint2 = BigInteger.Parse("0");
 		for(int i = 0; i < 14; ++i) {
 			if(save_data.nakama_lv[i] > 0) {
 				BigInteger wdmg = Util.byBigInteger(nakama_damage[i], 0.005f);
@@ -464,11 +464,11 @@ public partial class BattleManager : MonoBehaviour {
 	}
 
 	public BigInteger getCoin() {
-		return new BigInteger(save_data.coin);
+		return BigInteger.Parse(save_data.coin);
 	}
 
 	public void addCoin(BigInteger bint) {
-		BigInteger coin = new BigInteger(save_data.coin);
+		BigInteger coin = BigInteger.Parse(save_data.coin);
 		coin = coin + bint;
 		if (coin > Util.COIN_MAX) {
 			coin = Util.COIN_MAX;
@@ -476,11 +476,11 @@ public partial class BattleManager : MonoBehaviour {
 		save_data.coin = coin.ToString();
 
 		if (bint > 0) {
-			BigInteger coin_total = new BigInteger(save_data.coin_total);
+			BigInteger coin_total = BigInteger.Parse(save_data.coin_total);
 			coin_total = coin_total + bint;
 			save_data.coin_total = coin_total.ToString();
 
-			BigInteger coin_max = new BigInteger(save_data.coin_max);
+			BigInteger coin_max = BigInteger.Parse(save_data.coin_max);
 			if (coin > coin_max) {
 				save_data.coin_max = coin.ToString();
 			}
@@ -654,8 +654,8 @@ public partial class BattleManager : MonoBehaviour {
 
 	public void showEnemy2() {
 
-		BigInteger bint3 = new BigInteger(save_data.hp);
-		BigInteger bint4 = new BigInteger(save_data.hp_max);
+		BigInteger bint3 = BigInteger.Parse(save_data.hp);
+		BigInteger bint4 = BigInteger.Parse(save_data.hp_max);
 
 		enemy = Instantiate(enemy_def);
 		enemy.transform.SetParent(enemy_layer.transform, false);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using System.Numerics;
+using BigInteger = System.Numerics.BigInteger;
 
 /// <summary>
 /// デッドリー.
@@ -147,7 +147,7 @@ public class Deadly : MonoBehaviour {
         combo_cnt = 1;
 
         // ダメージ保存
-        damage_total[0] = new BigInteger("0");
+        damage_total[0] = BigInteger.Parse("0");
 
         // コンボ発動仲間のダメージ.
         if (kbn2 >= 0) {
@@ -167,7 +167,7 @@ public class Deadly : MonoBehaviour {
         }
 
         // ダメージ保存
-        damage = new BigInteger("0");
+        damage = BigInteger.Parse("0");
 
         // トータルダメージを非表示にしておく.
         gameObject.transform.FindChild("Canvas").FindChild("total_damage").FindChild("total").gameObject.SetActive(false);

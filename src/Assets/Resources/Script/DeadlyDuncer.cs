@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using System.Numerics;
+using BigInteger = System.Numerics.BigInteger;
 
 public class DeadlyDuncer : MonoBehaviour
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using System.Numerics;
+using BigInteger = System.Numerics.BigInteger;
 
 public class DeadlyMahou : MonoBehaviour {
 	public Sprite[] sp;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using System.Numerics;
+using BigInteger = System.Numerics.BigInteger;
 public class DeadlyMeido : MonoBehaviour {
 	public Sprite[] sp;
 	public GameObject wind_def;

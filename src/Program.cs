@@ -1,0 +1,256 @@
+// The start: plays the Unity player's part for the game's scripts. It registers the two scenes, loads "Load", and
+// hands the player's typed commands (taps, button presses, text input, waiting) to the scripts. See README.md.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string data_dir = Environment.GetEnvironmentVariable("SDP_DATA_DIR");
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--data") data_dir = args[i + 1];
+        }
+        Console.OutputEncoding = Encoding.UTF8;
+        start(string.IsNullOrEmpty(data_dir) ? Path.Combine(Directory.GetCurrentDirectory(), "data") : data_dir);
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (!command(line)) return;
+        }
+        command("quit");
+    }
+
+    // Registers the scenes and loads "Load", with the program's files in data_dir.
+    public static void start(string data_dir)
+    {
+        Host.Reset();
+        Host.DataPath = Path.GetFullPath(data_dir);
+        Host.RegisterScene("Load", setupLoad);
+        Host.RegisterScene("Main", setupMain);
+        Host.LoadScene("Load");
+    }
+
+    static void setupLoad()
+    {
+        new GameObject("Load").AddComponent<LoadGamen>();
+    }
+
+    static void setupMain()
+    {
+        GameObject root = new GameObject("Main");
+        root.AddComponent<BattleManager>();
+    }
+
+    // Runs one typed command; false when the program ends.
+    public static bool command(string line)
+    {
+        List<string> words = split(line);
+        if (words.Count == 0) return true;
+        Host.Log("> " + line.Trim());
+        try
+        {
+            switch (words[0])
+            {
+                case "tap":
+                    Input.Tap(parseFloat(words[1]), parseFloat(words[2]));
+                    Host.Frame();
+                    break;
+                case "send":
+                    send(find(words[1]), words[2], words.Count > 3 ? words[3] : null);
+                    break;
+                case "type":
+                    find(words[1]).GetComponent<InputField>().text = words.Count > 2 ? string.Join(" ", words.GetRange(2, words.Count - 2)) : "";
+                    break;
+                case "wait":
+                    Host.Run(parseFloat(words[1]));
+                    break;
+                case "show":
+                    show(words.Count > 1 ? words[1] : null);
+                    break;
+                case "pause":
+                    Host.SendPause(true);
+                    break;
+                case "resume":
+                    Host.SendPause(false);
+                    break;
+                case "quit":
+                    Host.SendPause(true);
+                    return false;
+                default:
+                    Host.Log("unknown command: " + words[0]);
+                    break;
+            }
+        }
+        catch (Exception e)
+        {
+            Host.Log("error: " + e.Message);
+        }
+        Host.FlushDestroys();
+        return true;
+    }
+
+    static float parseFloat(string s)
+    {
+        return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    static List<string> split(string line)
+    {
+        List<string> words = new List<string>();
+        StringBuilder w = new StringBuilder();
+        bool quoted = false, any = false;
+        foreach (char c in line.Trim())
+        {
+            if (c == '"') { quoted = !quoted; any = true; }
+            else if (c == ' ' && !quoted)
+            {
+                if (any) words.Add(w.ToString());
+                w.Clear();
+                any = false;
+            }
+            else { w.Append(c); any = true; }
+        }
+        if (any) words.Add(w.ToString());
+        return words;
+    }
+
+    // A button press: calls the method on the first of the object's components that has it, as a button binding does.
+    static void send(GameObject obj, string method, string arg)
+    {
+        if (!obj.activeInHierarchy) throw new Exception(path(obj) + " is hidden");
+        foreach (MonoBehaviour c in obj.GetComponents())
+        {
+            MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            if (arg != null || m == null)
+            {
+                foreach (MethodInfo mi in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (mi.Name == method && mi.GetParameters().Length == 1) m = mi;
+                }
+            }
+            if (m == null) continue;
+            object[] args = null;
+            if (m.GetParameters().Length == 1)
+            {
+                Type type = m.GetParameters()[0].ParameterType;
+                object value = arg;
+                if (typeof(Component).IsAssignableFrom(type))
+                {
+                    Component target = obj.GetComponent(type);
+                    FieldInfo f = type.GetField("value");
+                    if (arg != null && f != null) f.SetValue(target, int.Parse(arg));
+                    value = target;
+                }
+                else if (type == typeof(int)) value = int.Parse(arg);
+                else if (type == typeof(float)) value = parseFloat(arg);
+                else if (type == typeof(bool)) value = bool.Parse(arg);
+                args = new object[] { value };
+            }
+            try
+            {
+                m.Invoke(c, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Host.Report(e.InnerException);
+            }
+            return;
+        }
+        Host.Log("no component of " + path(obj) + " has " + method);
+    }
+
+    // An object by the path that `show` prints ("name#2" is the third sibling of that name).
+    static GameObject find(string p)
+    {
+        IEnumerable<GameObject> level = Host.Roots;
+        GameObject found = null;
+        foreach (string part in p.Split('/'))
+        {
+            found = null;
+            Dictionary<string, int> seen = new Dictionary<string, int>();
+            foreach (GameObject g in level)
+            {
+                if (label(g, seen) == part) { found = g; break; }
+            }
+            if (found == null) throw new Exception("no object " + p);
+            List<GameObject> next = new List<GameObject>();
+            foreach (Transform t in found.transform.GetChildren()) next.Add(t.gameObject);
+            level = next;
+        }
+        return found;
+    }
+
+    static string label(GameObject g, Dictionary<string, int> seen)
+    {
+        int n;
+        seen.TryGetValue(g.name, out n);
+        seen[g.name] = n + 1;
+        return n == 0 ? g.name : g.name + "#" + n;
+    }
+
+    static string path(GameObject g)
+    {
+        return g.transform.parent == null ? g.name : path(g.transform.parent.gameObject) + "/" + g.name;
+    }
+
+    // Prints the objects under p (every scene root by default) with what the screen would show of them; a hidden
+    // object is one line, without what it holds.
+    static void show(string p)
+    {
+        if (p == null)
+        {
+            Dictionary<string, int> seen = new Dictionary<string, int>();
+            foreach (GameObject g in Host.Roots)
+            {
+                show(g, label(g, seen));
+            }
+        }
+        else
+        {
+            show(find(p), p);
+        }
+    }
+
+    static void show(GameObject g, string p)
+    {
+        StringBuilder s = new StringBuilder(p);
+        if (!g.activeSelf) s.Append(" hidden");
+        Vector3 pos = g.transform.position;
+        s.Append(" (" + pos.x.ToString("0.#") + ", " + pos.y.ToString("0.#") + ")");
+        List<string> scripts = new List<string>();
+        foreach (MonoBehaviour c in g.GetComponents()) scripts.Add(c.GetType().Name);
+        if (scripts.Count > 0) s.Append(" [" + string.Join(",", scripts) + "]");
+        Text text = (Text)g.FindComponent(typeof(Text));
+        if (text != null && text.text != "") s.Append(" text=\"" + text.text.Replace("\n", "\\n") + "\"");
+        TextMeshProUGUI tmp = (TextMeshProUGUI)g.FindComponent(typeof(TextMeshProUGUI));
+        if (tmp != null && tmp.text != "") s.Append(" text=\"" + tmp.text.Replace("\n", "\\n") + "\"");
+        InputField input = (InputField)g.FindComponent(typeof(InputField));
+        if (input != null && input.text != "") s.Append(" input=\"" + input.text + "\"");
+        SpriteRenderer sr = (SpriteRenderer)g.FindComponent(typeof(SpriteRenderer));
+        if (sr != null && sr.sprite != null && sr.enabled) s.Append(" sprite=" + sr.sprite.name);
+        Image image = (Image)g.FindComponent(typeof(Image));
+        if (image != null && image.sprite != null) s.Append(" image=" + image.sprite.name);
+        if (image != null && image.fillAmount != 1f) s.Append(" fill=" + image.fillAmount.ToString("0.###"));
+        RectTransform rt = (RectTransform)g.transform;
+        if (rt.sizeDelta.x != 100f || rt.sizeDelta.y != 100f) s.Append(" size=" + rt.sizeDelta);
+        CanvasGroup group = (CanvasGroup)g.FindComponent(typeof(CanvasGroup));
+        if (group != null && group.alpha != 1f) s.Append(" alpha=" + group.alpha.ToString("0.##"));
+        AudioSource audio = (AudioSource)g.FindComponent(typeof(AudioSource));
+        if (audio != null && audio.last_played != null) s.Append(" clip=" + audio.last_played.name);
+        Host.Log(s.ToString());
+        if (!g.activeSelf) return;
+        Dictionary<string, int> seen = new Dictionary<string, int>();
+        foreach (Transform t in g.transform.GetChildren())
+        {
+            show(t.gameObject, p + "/" + label(t.gameObject, seen));
+        }
+    }
+}
