@@ -33,6 +33,7 @@ public static class Program
     {
         Host.Reset();
         Host.DataPath = Path.GetFullPath(data_dir);
+        Host.PrefabMade = setupPrefab;
         Host.RegisterScene("Load", setupLoad);
         Host.RegisterScene("Main", setupMain);
         Host.LoadScene("Load");
@@ -46,7 +47,66 @@ public static class Program
     static void setupMain()
     {
         GameObject root = new GameObject("Main");
-        root.AddComponent<BattleManager>();
+        BattleManager bm = root.AddComponent<BattleManager>();
+        bm.boss_alert.SetActive(false);
+    }
+
+    // What the scene's prefabs hold that a blank placeholder can't give: the script a prefab carries where the code
+    // only instantiates it ("Class.field" where one field name serves several scripts), and the tag and collider that
+    // the battle's touch test looks for.
+    static readonly Dictionary<string, Type> prefab_scripts = new Dictionary<string, Type>
+    {
+        { "terop_def", typeof(Terop) },
+        { "login_bonus_def", typeof(LoginBonus) },
+        { "tyutori_kakunin_def", typeof(TyutoriKakunin) },
+        { "tyutori_no_def", typeof(TyutoriKekka) },
+        { "review_def", typeof(Review) },
+        { "ranking_def", typeof(Ranking) },
+        { "dougaKakunin_def", typeof(DougaKakunin) },
+        { "takara_kakunin_def", typeof(TakaraKakunin) },
+        { "traver_def", typeof(PetTakara) },
+        { "tap_effect_def2", typeof(TapEffect2) },
+        { "save_load_def", typeof(SaveLoad) },
+        { "Setting.db_kekka_def", typeof(DbKekka) },
+        { "SaveKakunin.db_kekka_def", typeof(DbKekka) },
+        { "LoadKakunin.db_kekka_def", typeof(DbKekka) },
+        { "db_fukki_def", typeof(DbFukkiKakunin) },
+        { "etc_setting_def", typeof(UiEtc) },
+        { "credit_def", typeof(UiCredit) },
+        { "policy_def", typeof(UiPolicy) },
+        { "tokutei_def", typeof(UiTokutei) },
+        { "kiyaku_def", typeof(Ui_Kiyaku) },
+        { "voice_def", typeof(VoiceMenu) },
+        { "voice_all_def", typeof(VoiceMenu) },
+        { "gatya_main_def", typeof(GatyaMain) },
+        { "gatya_starat_def", typeof(GatyaStart) },
+        { "gatya_chance_def", typeof(GatyaTobira) },
+        { "tensei_obj_def", typeof(Tensei) },
+        { "ending_def", typeof(Ending) },
+        { "ShopInfo.itigeki_def", typeof(ItigekiHissatu) },
+    };
+
+    static readonly Dictionary<string, string> prefab_tags = new Dictionary<string, string>
+    {
+        { "coin_def", "coin" },
+        { "takara_def", "takara" },
+        { "takara_tujo_def", "takara_tujo" },
+    };
+
+    static void setupPrefab(Component owner, string field, GameObject prefab)
+    {
+        Type script;
+        if (prefab_scripts.TryGetValue(owner.GetType().Name + "." + field, out script) || prefab_scripts.TryGetValue(field, out script))
+        {
+            prefab.GetComponent(script);
+        }
+        string tag;
+        if (prefab_tags.TryGetValue(field, out tag))
+        {
+            prefab.tag = tag;
+            prefab.AddComponent<Collider2D>();
+        }
+        if (field == "voice_all_def") prefab.GetComponent<VoiceMenu>().alerm_flg = true;
     }
 
     // Runs one typed command; false when the program ends.

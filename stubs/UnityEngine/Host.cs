@@ -31,6 +31,10 @@ namespace UnityEngine
         public static Action<string> Output = Console.WriteLine;
         public static event Action Resetting;
 
+        // Called when a blank prefab (a `*_def` field) is made for a script, so that the start can state what the
+        // scene's prefab holds: (the script, its field name, the prefab).
+        public static Action<Component, string, GameObject> PrefabMade;
+
         public static string DataPath
         {
             get { return data_path; }
@@ -192,12 +196,12 @@ namespace UnityEngine
                 if (c.owner == owner && c.name == name) c.done = true;
         }
 
-        static readonly Dictionary<string, MethodInfo> method_cache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> method_cache = new Dictionary<(Type, string, int), MethodInfo>();
 
         // A method by name as Unity finds it: any visibility, declared on the type or a base type.
         internal static MethodInfo FindMethod(Type type, string name, int param_count)
         {
-            string key = type.FullName + ":" + name + ":" + param_count;
+            (Type, string, int) key = (type, name, param_count);
             MethodInfo found;
             if (method_cache.TryGetValue(key, out found)) return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)

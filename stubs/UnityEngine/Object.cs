@@ -336,7 +336,7 @@ namespace UnityEngine
                 object v = f.GetValue(c);
                 if (IsAsset(t) && !t.IsAbstract)
                 {
-                    if (v == null) f.SetValue(c, Make(t, f.Name, f.Name, c.gameObject));
+                    if (v == null) f.SetValue(c, Make(t, f.Name, f.Name, c));
                 }
                 else if (t.IsArray && IsAsset(t.GetElementType()) && !t.GetElementType().IsAbstract)
                 {
@@ -347,18 +347,21 @@ namespace UnityEngine
                         f.SetValue(c, a);
                     }
                     for (int i = 0; i < a.Length; i++)
-                        if (a.GetValue(i) == null) a.SetValue(Make(t.GetElementType(), f.Name + "[" + i + "]", f.Name, c.gameObject), i);
+                        if (a.GetValue(i) == null) a.SetValue(Make(t.GetElementType(), f.Name + "[" + i + "]", f.Name, c), i);
                 }
             }
         }
 
-        static object Make(Type t, string name, string field, GameObject owner)
+        static object Make(Type t, string name, string field, Component owner_script)
         {
+            GameObject owner = owner_script.gameObject;
             if (t == typeof(Sprite)) return new Sprite { name = name };
             if (t == typeof(AudioClip)) return new AudioClip { name = name };
             if (t == typeof(Material)) return new Material { name = name };
             if (t == typeof(TextAsset)) return new TextAsset { name = name };
-            GameObject obj = field.EndsWith("_def") ? new GameObject(name, null, true) : new GameObject(name, owner.transform, false);
+            bool prefab = field.EndsWith("_def");
+            GameObject obj = prefab ? new GameObject(name, null, true) : new GameObject(name, owner.transform, false);
+            if (prefab && Host.PrefabMade != null && t == typeof(GameObject)) Host.PrefabMade(owner_script, field, obj);
             if (t == typeof(GameObject)) return obj;
             return typeof(Transform).IsAssignableFrom(t) ? obj.transform : obj.AddComponent(t);
         }

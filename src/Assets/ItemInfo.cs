@@ -1,0 +1,142 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//*********************************
+// アイテム解体確認
+//*********************************
+public class ItemInfo : MonoBehaviour
+{
+	private int no;			// アイテム番号
+	private bool tap_flg;
+
+	void Start()
+	{
+	}
+
+	// 解体で手に入る転生リング（レベル1つにつき30個）
+	public int getRing()
+	{
+		return BattleManager.getInstance().getItemLv(no) * Const.ITEM_GET_KAKERA_KIHON;
+	}
+
+	public void setParam(int item_no)
+	{
+		no = item_no;
+		Transform bg = transform.FindChild("Canvas").FindChild("info_bg");
+		if (BattleManager.getInstance().getSaveData().gengo_kbn == 1)
+		{
+			bg.FindChild("title").GetComponent<Text>().text = "解体確認";
+			bg.FindChild("name").GetComponent<Text>().text = Util.ITEM_INFO_JP[no, 0] + " Lv." + BattleManager.getInstance().getItemLv(no);
+			bg.FindChild("kekka").GetComponent<Text>().text = "解体すると転生リングを" + getRing() + "個入手します。\nアイテムは無くなります。";
+			bg.FindChild("ok").FindChild("Text").GetComponent<Text>().text = "解体";
+			bg.FindChild("no").FindChild("Text").GetComponent<Text>().text = "キャンセル";
+		}
+		else
+		{
+			bg.FindChild("title").GetComponent<Text>().text = "Dest Confirm";
+			bg.FindChild("name").GetComponent<Text>().text = Util.ITEM_INFO_ENG[no, 0] + " Lv." + BattleManager.getInstance().getItemLv(no);
+			bg.FindChild("kekka").GetComponent<Text>().text = "Destroy it to get " + getRing() + " rings.\nThe item will be lost.";
+			bg.FindChild("ok").FindChild("Text").GetComponent<Text>().text = "Destroy";
+			bg.FindChild("no").FindChild("Text").GetComponent<Text>().text = "Cancel";
+		}
+		bg.FindChild("info").GetComponent<Text>().text = BattleManager.getInstance().getItemInfo(no);
+		bg.FindChild("icon").GetComponent<Image>().sprite = BattleManager.getInstance().item_sp[no];
+
+		bg.GetComponent<CanvasGroup>().alpha = 0;
+		BattleManager.getInstance().setTapFlg(false);
+		BattleManager.getInstance().setAttackFlg(false);
+		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1f, "time", 0.2f, "onupdate", "showStart"));
+		iTween.MoveTo(bg.gameObject, iTween.Hash("time", 0.3f, "y", 60, "easeType", iTween.EaseType.easeOutBack, "oncomplete", "showEnd", "oncompletetarget", gameObject));
+	}
+
+	public void showStart(float f)
+	{
+		transform.FindChild("Canvas").FindChild("info_bg").GetComponent<CanvasGroup>().alpha = f;
+	}
+
+	public void showEnd()
+	{
+		BattleManager.getInstance().setTapFlg(true);
+	}
+
+	// 解体する
+	public void okTap()
+	{
+		if (BattleManager.getInstance().getTapFlg())
+		{
+			BattleManager bm = BattleManager.getInstance();
+			int ring = getRing();
+			bm.getSaveData().item_lv[no] = 0;
+			bm.delItemMenu(no);
+			bm.addKakera(ring);
+			bm.setKoukaParam();
+			bm.setHituyouKakeraCnt();
+			bm.setHimeMenuAll();
+			bm.setNakamaMenuAll();
+			bm.showTapDamage();
+			bm.saveComit();
+			bm.playSe(9);
+			hide();
+		}
+	}
+
+	// キャンセル
+	public void noTap()
+	{
+		if (BattleManager.getInstance().getTapFlg())
+		{
+			BattleManager.getInstance().playSe(0);
+			hide();
+		}
+	}
+
+	private void hide()
+	{
+		BattleManager.getInstance().setTapFlg(false);
+		iTween.ValueTo(gameObject, iTween.Hash("delay", 0.1f, "from", 1f, "to", 0f, "time", 0.2f, "onupdate", "showStart"));
+		iTween.MoveTo(transform.FindChild("Canvas").FindChild("info_bg").gameObject, iTween.Hash("time", 0.3f, "y", 980, "easeType", iTween.EaseType.easeInBack, "oncomplete", "hideEnd", "oncompletetarget", gameObject));
+	}
+
+	public void hideEnd()
+	{
+		BattleManager.getInstance().setTapFlg(true);
+		BattleManager.getInstance().setAttackFlg(true);
+		Destroy(gameObject);
+	}
+
+	public void onOkClick()
+	{
+		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
+		{
+			tap_flg = true;
+			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("ok").gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
+		}
+	}
+
+	public void unOkClick()
+	{
+		if (tap_flg)
+		{
+			tap_flg = false;
+			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("ok").gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
+		}
+	}
+
+	public void onNoClick()
+	{
+		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
+		{
+			tap_flg = true;
+			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("no").gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
+		}
+	}
+
+	public void unNoClick()
+	{
+		if (tap_flg)
+		{
+			tap_flg = false;
+			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("no").gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
+		}
+	}
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//*********************************
+// 運営からのプレゼント（設定画面）
+//*********************************
+public class Bonus : MonoBehaviour
+{
+	private bool tap_flg;
+
+	void Start()
+	{
+	}
+
+	// ok_flg:有効フラグ(game_def kbn3) cnt:プリンセスストーン数 str:メッセージ
+	public void setParam(int ok_flg, int cnt, string str)
+	{
+		bool jp = BattleManager.getInstance().getSaveData().gengo_kbn == 1;
+		Transform bg = transform.FindChild("Canvas").FindChild("info_bg");
+		bg.FindChild("title").FindChild("Text").GetComponent<Text>().text = jp ? "プレゼント" : "Present";
+		if (ok_flg > 0 && cnt > 0)
+		{
+			BattleManager.getInstance().addDaia(cnt);
+			bg.FindChild("bg2").FindChild("Text").GetComponent<Text>().text = string.IsNullOrEmpty(str) ? (jp ? "プリンセスストーンゲット！！" : "Princess Stone Get!") : str;
+			bg.FindChild("bg2").FindChild("Text2").GetComponent<Text>().text = "+" + cnt;
+		}
+		else
+		{
+			bg.FindChild("bg2").FindChild("Text").GetComponent<Text>().text = jp ? "プレゼントはありません" : "No presents";
+			bg.FindChild("bg2").FindChild("Text2").GetComponent<Text>().text = string.Empty;
+		}
+
+		bg.GetComponent<CanvasGroup>().alpha = 0;
+		BattleManager.getInstance().setTapFlg(false);
+		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1f, "time", 0.2f, "onupdate", "showStart"));
+		iTween.MoveTo(bg.gameObject, iTween.Hash("time", 0.3f, "y", 60, "easeType", iTween.EaseType.easeOutBack, "oncomplete", "showEnd", "oncompletetarget", gameObject));
+	}
+
+	public void showStart(float f)
+	{
+		transform.FindChild("Canvas").FindChild("info_bg").GetComponent<CanvasGroup>().alpha = f;
+	}
+
+	public void showEnd()
+	{
+		BattleManager.getInstance().setTapFlg(true);
+	}
+
+	public void okTap()
+	{
+		if (BattleManager.getInstance().getTapFlg())
+		{
+			BattleManager.getInstance().setTapFlg(false);
+			BattleManager.getInstance().playSe(0);
+			iTween.ValueTo(gameObject, iTween.Hash("delay", 0.1f, "from", 1f, "to", 0f, "time", 0.2f, "onupdate", "showStart"));
+			iTween.MoveTo(transform.FindChild("Canvas").FindChild("info_bg").gameObject, iTween.Hash("time", 0.3f, "y", 980, "easeType", iTween.EaseType.easeInBack, "oncomplete", "hideEnd", "oncompletetarget", gameObject));
+		}
+	}
+
+	public void hideEnd()
+	{
+		// 設定画面に戻るので攻撃は止めたまま
+		BattleManager.getInstance().setTapFlg(true);
+		BattleManager.getInstance().checkSettingAlert();
+		Destroy(gameObject);
+	}
+
+	public void onOkClick()
+	{
+		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
+		{
+			tap_flg = true;
+			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("Ok").gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
+		}
+	}
+
+	public void unOkClick()
+	{
+		if (tap_flg)
+		{
+			tap_flg = false;
+			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("Ok").gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
+		}
+	}
+}

@@ -1,0 +1,97 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//*********************************
+// シェアボーナス結果
+//*********************************
+public class BonusTweetKekka : MonoBehaviour
+{
+	private const int BONUS_DAIA = 50;	// ショップのSNSボーナスと同じ
+	private bool tap_flg;
+
+	void Start()
+	{
+	}
+
+	// kbn 0:SNSボーナス 1:仲間参戦のシェア 2:プリンセスチャンスのシェア
+	public void startKekka(int kbn)
+	{
+		BattleManager bm = BattleManager.getInstance();
+		bool jp = bm.getSaveData().gengo_kbn == 1;
+		bool ok = true;
+		if (kbn == 2)
+		{
+			// 24時間に1回
+			ok = bm.getTwitterTimeCool() <= 0;
+			if (ok)
+			{
+				bm.getSaveData().twtter_time = bm.now_time;
+			}
+		}
+		Transform bg = transform.FindChild("Canvas").FindChild("info_bg");
+		bg.FindChild("title").FindChild("Text").GetComponent<Text>().text = jp ? "シェアボーナス" : "Share bonus";
+		if (ok)
+		{
+			bm.addDaia(BONUS_DAIA);
+			bg.FindChild("bg2").FindChild("Text").GetComponent<Text>().text = jp ? "プリンセスストーンゲット！！" : "Princess Stone Get!";
+			bg.FindChild("bg2").FindChild("Text2").GetComponent<Text>().text = "+" + BONUS_DAIA;
+		}
+		else
+		{
+			bg.FindChild("bg2").FindChild("Text").GetComponent<Text>().text = jp ? "ボーナスは1日1回です" : "Bonus is once a day";
+			bg.FindChild("bg2").FindChild("Text2").GetComponent<Text>().text = string.Empty;
+		}
+
+		bg.GetComponent<CanvasGroup>().alpha = 0;
+		bm.setTapFlg(false);
+		bm.setAttackFlg(false);
+		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1f, "time", 0.2f, "onupdate", "showStart"));
+		iTween.MoveTo(bg.gameObject, iTween.Hash("time", 0.3f, "y", 60, "easeType", iTween.EaseType.easeOutBack, "oncomplete", "showEnd", "oncompletetarget", gameObject));
+	}
+
+	public void showStart(float f)
+	{
+		transform.FindChild("Canvas").FindChild("info_bg").GetComponent<CanvasGroup>().alpha = f;
+	}
+
+	public void showEnd()
+	{
+		BattleManager.getInstance().setTapFlg(true);
+	}
+
+	public void okTap()
+	{
+		if (BattleManager.getInstance().getTapFlg())
+		{
+			BattleManager.getInstance().setTapFlg(false);
+			BattleManager.getInstance().playSe(0);
+			iTween.ValueTo(gameObject, iTween.Hash("delay", 0.1f, "from", 1f, "to", 0f, "time", 0.2f, "onupdate", "showStart"));
+			iTween.MoveTo(transform.FindChild("Canvas").FindChild("info_bg").gameObject, iTween.Hash("time", 0.3f, "y", 980, "easeType", iTween.EaseType.easeInBack, "oncomplete", "hideEnd", "oncompletetarget", gameObject));
+		}
+	}
+
+	public void hideEnd()
+	{
+		BattleManager.getInstance().setTapFlg(true);
+		BattleManager.getInstance().setAttackFlg(true);
+		Destroy(gameObject);
+	}
+
+	public void onOkClick()
+	{
+		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
+		{
+			tap_flg = true;
+			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("Ok").gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
+		}
+	}
+
+	public void unOkClick()
+	{
+		if (tap_flg)
+		{
+			tap_flg = false;
+			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("Ok").gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
+		}
+	}
+}
