@@ -37,6 +37,7 @@ public static class Program
         Host.RegisterScene("Load", setupLoad);
         Host.RegisterScene("Main", setupMain);
         Host.LoadScene("Load");
+        Host.Frame();
     }
 
     static void setupLoad()
@@ -49,6 +50,17 @@ public static class Program
         GameObject root = new GameObject("Main");
         BattleManager bm = root.AddComponent<BattleManager>();
         bm.boss_alert.SetActive(false);
+        bm.shop_info.SetActive(false);
+        root.transform.FindChild("Gatya").gameObject.AddComponent<Gatya>();
+        // The settings panel (setting_obj) is Main/Setting/Canvas/setting with its Setting script (3 slider flags), closed.
+        bm.setting_obj.name = "setting";
+        bm.setting_obj.transform.SetParent(root.transform.FindChild("Setting/Canvas"));
+        bm.setting_obj.AddComponent<Setting>().tap_vol_flg = new bool[3];
+        bm.setting_obj.SetActive(false);
+        // The statistics panel (data_obj, DataObj) is the settings panel's child "data", closed.
+        bm.data_obj.name = "data";
+        bm.data_obj.transform.SetParent(bm.setting_obj.transform);
+        bm.data_obj.SetActive(false);
     }
 
     // What the scene's prefabs hold that a blank placeholder can't give: the script a prefab carries where the code
@@ -78,12 +90,15 @@ public static class Program
         { "kiyaku_def", typeof(Ui_Kiyaku) },
         { "voice_def", typeof(VoiceMenu) },
         { "voice_all_def", typeof(VoiceMenu) },
+        { "voice_setting_def", typeof(VoiceMenu) },
         { "gatya_main_def", typeof(GatyaMain) },
         { "gatya_starat_def", typeof(GatyaStart) },
         { "gatya_chance_def", typeof(GatyaTobira) },
         { "tensei_obj_def", typeof(Tensei) },
         { "ending_def", typeof(Ending) },
         { "ShopInfo.itigeki_def", typeof(ItigekiHissatu) },
+        { "coin_def", typeof(Coin) },
+        { "damage_text_def", typeof(DamagePro) },
     };
 
     static readonly Dictionary<string, string> prefab_tags = new Dictionary<string, string>
@@ -93,12 +108,32 @@ public static class Program
         { "takara_tujo_def", "takara_tujo" },
     };
 
+    // The script each prefab of a row carries, by its index k (companion k: in battle, and in the deadly combo).
+    static readonly Dictionary<string, Type[]> prefab_rows = new Dictionary<string, Type[]>
+    {
+        { "BattleManager.nakama_def", new[] { typeof(Meido), typeof(Sensi), typeof(Mahou), typeof(Kakutou), typeof(Archer), typeof(Ninja), typeof(Kensi), typeof(Makensi), typeof(Sikan), typeof(Jujutu), typeof(Asasin), typeof(Renkin), typeof(Gunner), typeof(Madousi) } },
+        { "Deadly.nakama_def", new[] { typeof(DeadlyMeido), typeof(DeadlySensi), typeof(DeadlyMahou), typeof(DeadlyKakutou), typeof(DeadlyArcher), typeof(DeadlyNinja), typeof(DeadlyKensi), typeof(DeadlyDuncer), typeof(DeadlySinkan), typeof(DeadlyJujutu), typeof(DeadlyAsasin), typeof(DeadlyRenkin), typeof(DeadlyGunner), typeof(DeadlyMadou) } },
+    };
+
+    // Buttons whose binding calls a script on another object: the button's path, the path of the object called.
+    static readonly Dictionary<string, string> button_targets = new Dictionary<string, string>
+    {
+        { "Main/ui_up_obj/Canvas/setting", "Main/Setting/Canvas/setting" },
+        { "Main/menu_bg[2]/ScrollView/Content/item_buy_gatya/button", "Main/Gatya" },
+    };
+
     static void setupPrefab(Component owner, string field, GameObject prefab)
     {
         Type script;
         if (prefab_scripts.TryGetValue(owner.GetType().Name + "." + field, out script) || prefab_scripts.TryGetValue(field, out script))
         {
             prefab.GetComponent(script);
+        }
+        Type[] row;
+        if (prefab_rows.TryGetValue(owner.GetType().Name + "." + field, out row))
+        {
+            int k = int.Parse(prefab.name.Substring(field.Length + 1).TrimEnd(']'));
+            if (k < row.Length) prefab.GetComponent(row[k]);
         }
         string tag;
         if (prefab_tags.TryGetValue(field, out tag))
@@ -127,8 +162,15 @@ public static class Program
                     send(find(words[1]), words[2], words.Count > 3 ? words[3] : null);
                     break;
                 case "type":
-                    find(words[1]).GetComponent<InputField>().text = words.Count > 2 ? string.Join(" ", words.GetRange(2, words.Count - 2)) : "";
+                {
+                    // The field may be one the code has not touched yet (a blank placeholder); its text shows in its child "Text".
+                    string typed = words.Count > 2 ? string.Join(" ", words.GetRange(2, words.Count - 2)) : "";
+                    int cut = words[1].LastIndexOf('/');
+                    Transform field = cut < 0 ? find(words[1]).transform : find(words[1].Substring(0, cut)).transform.FindChild(words[1].Substring(cut + 1));
+                    field.GetComponent<InputField>().text = typed;
+                    field.FindChild("Text").GetComponent<Text>().text = typed;
                     break;
+                }
                 case "wait":
                     Host.Run(parseFloat(words[1]));
                     break;
@@ -186,6 +228,20 @@ public static class Program
     static void send(GameObject obj, string method, string arg)
     {
         if (!obj.activeInHierarchy) throw new Exception(path(obj) + " is hidden");
+        Button button = (Button)obj.FindComponent(typeof(Button));
+        if (button != null && !button.interactable) throw new Exception(path(obj) + " can't be pressed now");
+        string bound;
+        if (button_targets.TryGetValue(path(obj), out bound)) obj = find(bound);
+        // A button's binding calls the script on the button or on the object that holds it.
+        for (GameObject o = obj; o != null; o = o.transform.parent == null ? null : o.transform.parent.gameObject)
+        {
+            if (call(o, method, arg)) return;
+        }
+        Host.Log("no component of " + path(obj) + " has " + method);
+    }
+
+    static bool call(GameObject obj, string method, string arg)
+    {
         foreach (MonoBehaviour c in obj.GetComponents())
         {
             MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
@@ -222,9 +278,9 @@ public static class Program
             {
                 Host.Report(e.InnerException);
             }
-            return;
+            return true;
         }
-        Host.Log("no component of " + path(obj) + " has " + method);
+        return false;
     }
 
     // An object by the path that `show` prints ("name#2" is the third sibling of that name).

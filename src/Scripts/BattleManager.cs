@@ -169,10 +169,15 @@ public partial class BattleManager : MonoBehaviour
 	}
 
 	public void fukkiData(string id, string pass){
+		fukkiData(id, pass, 2);
+	}
+
+	//kbn 2:復元用のデータ　kbn 1:クラウドセーブ（ロード）
+	public void fukkiData(string id, string pass, int kbn){
 		NCMBQuery<NCMBObject> query = new NCMBQuery <NCMBObject>("save_data");
 		query.WhereEqualTo("user_id",id);
 		query.WhereEqualTo("pass",pass);
-		query.WhereEqualTo("kbn",2);
+		query.WhereEqualTo("kbn",kbn);
 		query.WhereEqualTo("os_kbn",save_data.os_kbn);
 
 		query.FindAsync ((List<NCMBObject> objList ,NCMBException e) => {
@@ -254,7 +259,7 @@ public partial class BattleManager : MonoBehaviour
 
 					save_data.syosinsya_kakin = int.Parse(obj["syosinsya_kakin"].ToString());
 					save_data.syosinsya_date = DateTime.Parse(obj["syosinsya_date"].ToString());
-					save_data.end_time = int.Parse(obj["end_time"].ToString());
+					save_data.end_time = long.Parse(obj["end_time"].ToString());
 					save_data.douga_time = int.Parse(obj["douga_time"].ToString());
 					save_data.twtter_time = int.Parse(obj["twitter_time"].ToString());
 					save_data.kakusei_time = int.Parse(obj["kakusei_time"].ToString());
@@ -377,7 +382,7 @@ public partial class BattleManager : MonoBehaviour
 
 			dataBackUp2(mode,select_id);
 			if(mode == 1){
-				dataBackUp2(0,select_id);
+				dataBackUp(0);
 			}else if(mode == 2){
 				dataBackUp2(0,select_id);
 			//バックアップ3は、復記のデータ

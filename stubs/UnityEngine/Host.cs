@@ -76,8 +76,6 @@ namespace UnityEngine
         // One frame of game time: posted callbacks, Start, Update, coroutines, tweens, then pending destroys.
         public static void Frame()
         {
-            frame_count++;
-            time += FRAME_TIME;
             List<Action> now = posted;
             posted = new List<Action>();
             foreach (Action a in now) Guard(a);
@@ -95,6 +93,8 @@ namespace UnityEngine
             StartNew();
             Input.EndFrame();
             FlushDestroys();
+            frame_count++;
+            time += FRAME_TIME;
             if (pending_scene != null)
             {
                 string name = pending_scene;

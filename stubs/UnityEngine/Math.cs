@@ -8,7 +8,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override string ToString() { return "(" + x.ToString("0.#") + ", " + y.ToString("0.#") + ")"; }
@@ -19,8 +18,6 @@ namespace UnityEngine
         public float x, y, z;
         public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
-        public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float f) { return new Vector3(a.x * f, a.y * f, a.z * f); }
@@ -33,7 +30,6 @@ namespace UnityEngine
         public Vector3 eulerAngles;
         public static Quaternion Euler(float x, float y, float z) { return new Quaternion { eulerAngles = new Vector3(x, y, z) }; }
         public static Quaternion Euler(Vector3 e) { return new Quaternion { eulerAngles = e }; }
-        public static Quaternion identity { get { return new Quaternion(); } }
     }
 
     public struct Color
@@ -41,7 +37,6 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1f; }
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
         public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
     }
 
@@ -61,15 +56,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Clamp01(float v) { return v < 0f ? 0f : (v > 1f ? 1f : v); }
-        public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
-        public static float Abs(float v) { return Math.Abs(v); }
-        public static float Sin(float v) { return (float)Math.Sin(v); }
-        public static float Cos(float v) { return (float)Math.Cos(v); }
-        public static float Sqrt(float v) { return (float)Math.Sqrt(v); }
-        public static float Pow(float a, float b) { return (float)Math.Pow(a, b); }
-        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-        public const float PI = (float)Math.PI;
-        public const float Rad2Deg = (float)(180.0 / Math.PI);
     }
 
     public static class Random
@@ -82,6 +68,5 @@ namespace UnityEngine
         // int: max exclusive (min when max <= min); float: both ends inclusive.
         public static int Range(int min, int max) { return max <= min ? min : rand.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)rand.NextDouble() * (max - min); }
-        public static float value { get { return (float)rand.NextDouble(); } }
     }
 }

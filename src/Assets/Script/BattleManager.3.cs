@@ -969,7 +969,7 @@ public partial class BattleManager : MonoBehaviour
     public int getCoolSkillCnt()
     {
         int cnt = 0;
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < 6; i++)
         {
             int mode = statu_obj.transform.FindChild("skill" + i).GetComponent<SkillButton>().getMode();
             if (mode == 3)

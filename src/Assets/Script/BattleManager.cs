@@ -744,6 +744,7 @@ public partial class BattleManager : MonoBehaviour
                 w = 0;
             }
         }
+        playBgm(w);
     }
     public void stopBgm()
     {

@@ -12,13 +12,13 @@ public class Bonus : MonoBehaviour
 	{
 	}
 
-	// ok_flg:有効フラグ(game_def kbn3) cnt:プリンセスストーン数 str:メッセージ
+	// ok_flg:種別(game_def kbn3) cnt:プリンセスストーン数(0はプレゼントなし) str:メッセージ
 	public void setParam(int ok_flg, int cnt, string str)
 	{
 		bool jp = BattleManager.getInstance().getSaveData().gengo_kbn == 1;
 		Transform bg = transform.FindChild("Canvas").FindChild("info_bg");
 		bg.FindChild("title").FindChild("Text").GetComponent<Text>().text = jp ? "プレゼント" : "Present";
-		if (ok_flg > 0 && cnt > 0)
+		if (cnt > 0)
 		{
 			BattleManager.getInstance().addDaia(cnt);
 			bg.FindChild("bg2").FindChild("Text").GetComponent<Text>().text = string.IsNullOrEmpty(str) ? (jp ? "プリンセスストーンゲット！！" : "Princess Stone Get!") : str;

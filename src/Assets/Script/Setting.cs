@@ -1143,7 +1143,7 @@ public class Setting : MonoBehaviour
 	{
 		if (BattleManager.getInstance ().getTapFlg ()) {
 			if (BattleManager.getInstance ().getGengoKbn () == 1) {
-				BattleManager.getInstance ().setGengoKbn (0);
+				BattleManager.getInstance ().setGengoKbn (9);
 			} else {
 				BattleManager.getInstance ().setGengoKbn (1);
 			}

@@ -43,6 +43,7 @@ public class Tensei : MonoBehaviour
     {
         BattleManager.getInstance().getSaveData().tensei_cnt++;
         BattleManager.getInstance().setTapFlg(true);
+        BattleManager.getInstance().setTenseiButtonFlg(true);
         Destroy(this.gameObject);
     }
 

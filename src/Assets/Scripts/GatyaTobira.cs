@@ -880,10 +880,10 @@ public class GatyaTobira : MonoBehaviour {
 		yield return new WaitForSeconds (2.5f);
 
 		for (int i = no; i < 99; i++) {
+			BattleManager.getInstance ().setPrincessChanceList (i, BattleManager.getInstance ().getPrincessChanceList (i+1));
 			if (BattleManager.getInstance ().getPrincessChanceList (i+1) == 0) {
 				break;
 			}
-			BattleManager.getInstance ().setPrincessChanceList (i, BattleManager.getInstance ().getPrincessChanceList (i+1));
 		}
 			
 		tap_ok_flg = true;

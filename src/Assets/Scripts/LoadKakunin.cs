@@ -118,8 +118,8 @@ public class LoadKakunin : MonoBehaviour {
         if (BattleManager.getInstance().getTapFlg()) {
             BattleManager.getInstance().playSe(0);
 
-            BattleManager.getInstance().setSaveWaitFlg(0);
-            BattleManager.getInstance().dataBackUp(1);
+            BattleManager.getInstance().setSaveWaitStr(string.Empty);
+            BattleManager.getInstance().fukkiData(BattleManager.getInstance().getSaveData().user_id, string.Empty, 1);
 
             StartCoroutine(saveWait());
         }
@@ -130,7 +130,7 @@ public class LoadKakunin : MonoBehaviour {
         gameObject.transform.FindChild("Canvas").FindChild("obj").FindChild("ok").gameObject.SetActive(false);
         gameObject.transform.FindChild("Canvas").FindChild("obj").FindChild("close").gameObject.SetActive(false);
         gameObject.transform.FindChild("Canvas").FindChild("obj").FindChild("zenkai").GetComponent<Text>().text = "";
-        gameObject.transform.FindChild("Canvas").FindChild("obj").FindChild("info").GetComponent<Text>().text = "データを保存中です。\nアプリを終了しないで\nください。";
+        gameObject.transform.FindChild("Canvas").FindChild("obj").FindChild("info").GetComponent<Text>().text = "データを読み込み中です。\nアプリを終了しないで\nください。";
 
         bool ok = false;
 
@@ -138,11 +138,11 @@ public class LoadKakunin : MonoBehaviour {
         int cnt = 0;
         while (cnt < 10 * 10) {
             yield return new WaitForSeconds(0.1f);
-            if (BattleManager.getInstance().getSaveWaitFlg() == 1) {
+            if (BattleManager.getInstance().getSaveWaitStr() == "1") {
                 ok = true;
                 break;
             }
-            if (BattleManager.getInstance().getSaveWaitFlg() == -1) {
+            if (BattleManager.getInstance().getSaveWaitStr() == "0") {
                 break;
             }
             cnt++;
@@ -153,8 +153,9 @@ public class LoadKakunin : MonoBehaviour {
             db_kekka = GameObject.Instantiate(db_kekka_def);
             db_kekka.transform.FindChild("Canvas").FindChild("obj").FindChild("info").GetComponent<Text>().text = "通信に失敗しました\n通信環境を確認してから\nもう一度試してください。";
         } else {
+            BattleManager.getInstance().dataFukugen();
             db_kekka = GameObject.Instantiate(db_kekka_def);
-            db_kekka.transform.FindChild("Canvas").FindChild("obj").FindChild("info").GetComponent<Text>().text = "セーブに成功しました。\n設定画面の\nロードボタンから\n現在のデータに戻すことができます。";
+            db_kekka.transform.FindChild("Canvas").FindChild("obj").FindChild("info").GetComponent<Text>().text = "ロードに成功しました。";
         }
         yield return new WaitForSeconds(0.1f);
         //自分自身を削除する

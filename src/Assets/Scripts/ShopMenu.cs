@@ -235,7 +235,7 @@ public class ShopMenu : MonoBehaviour {
 				transform.FindChild("LvUpButton").FindChild("lv_up").GetComponent<Text>().text = "Get";
 			}
 
-			if(BattleManager.getInstance().getKeikaTime2(BattleManager.getInstance().getSaveData().douga_time) >= 20 * 60) {
+			if(BattleManager.getInstance().getDougaCoolTime() <= 0) {
 
 				if(BattleManager.getInstance().dougaCheck() == true) {
 					setTapOk();

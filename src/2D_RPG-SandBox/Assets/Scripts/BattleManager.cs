@@ -152,6 +152,8 @@ public partial class BattleManager : MonoBehaviour {
 				wdmg = nakama_damage[kbn];
 				wcoin = nakama_damage_coin[kbn];
 			}
+			wdmg = Util.byBigInteger(wdmg, bai);
+			wcoin = Util.byBigInteger(wcoin, bai);
 
 			if (save_data.boss_flg != 0) {
 				wdmg = Util.byBigInteger(wdmg, 1 + ((float)skill_nakama_boss[kbn] / 100.0f));

@@ -313,7 +313,7 @@ public class Deadly : MonoBehaviour {
             yield return new WaitForSeconds(1f);
         }
 
-        orver_kill = false;
+        orver_kill = damage > BattleManager.getInstance().getEnemyMaxHp();
 
         // 表示を消す.
         gameObject.transform.FindChild("bg").gameObject.SetActive(false);

@@ -138,6 +138,11 @@ public class Enemy : MonoBehaviour
 			story_no = Util.getStoryNo(bm.getSaveData().stage_no);
 		}
 		bm.nextEnemy();
+		// チュートリアル：最初の敵を倒したら次の説明へ
+		if (bm.getSaveData().tyutori_no == 2) {
+			bm.getSaveData().tyutori_no = 3;
+			bm.startTyutori3(1f);
+		}
 		if (story_no > bm.getSaveData().story_no && story_no < Const.STORY_CNT) {
 			bm.goStory(story_no);
 		}

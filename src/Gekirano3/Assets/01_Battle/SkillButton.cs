@@ -304,13 +304,12 @@ public class SkillButton : MonoBehaviour {
 			return;
 		}
 
-		//スキルを発動した時間を記録
-		BattleManager.getInstance().getSaveData().hime_skill_hatudou[no] = System.DateTime.Now;
-
 		setTime();
 
 		//発動できる状態じゃないといけない　1だけ発動可
 		if (kbn == 1) {
+			//スキルを発動した時間を記録
+			BattleManager.getInstance().getSaveData().hime_skill_hatudou[no] = System.DateTime.Now;
 			
 
 			if (no <= 5) {

@@ -497,6 +497,7 @@ public class Ranking : MonoBehaviour
             query.WhereGreaterThan("del_enemy_cnt", m);
         }
 
+        query.WhereEqualTo("kbn", 0);
         query.WhereNotEqualTo("del", 1);
 
         score_rank = 0;
@@ -510,12 +511,13 @@ public class Ranking : MonoBehaviour
             }
             else
             {
-                score_rank = count + 1;
+                score_rank = count;
             }
 
 
             //順位生成
-            setObj(score_rank, BattleManager.getInstance().getSaveData().user_name, m.ToString(), 1);
+            if (score_rank >= 0)
+                setObj(score_rank, BattleManager.getInstance().getSaveData().user_name, m.ToString(), 1);
 
             //順位取得完了
 
