@@ -115,6 +115,9 @@ public static class Program
         { "Deadly.nakama_def", new[] { typeof(DeadlyMeido), typeof(DeadlySensi), typeof(DeadlyMahou), typeof(DeadlyKakutou), typeof(DeadlyArcher), typeof(DeadlyNinja), typeof(DeadlyKensi), typeof(DeadlyDuncer), typeof(DeadlySinkan), typeof(DeadlyJujutu), typeof(DeadlyAsasin), typeof(DeadlyRenkin), typeof(DeadlyGunner), typeof(DeadlyMadou) } },
     };
 
+    // The battle's short effects, which go when their animation has played.
+    static readonly string[] effects = { "BattleManager.effect_def", "BattleManager.lv_effect_def", "BattleManager.e_hime0_def", "BattleManager.e_hime0_2_def", "BattleManager.e_hime0_3_def", "BattleManager.e_hime0_4_def" };
+
     // Buttons whose binding calls a script on another object: the button's path, the path of the object called.
     static readonly Dictionary<string, string> button_targets = new Dictionary<string, string>
     {
@@ -142,6 +145,7 @@ public static class Program
             prefab.AddComponent<Collider2D>();
         }
         if (field == "voice_all_def") prefab.GetComponent<VoiceMenu>().alerm_flg = true;
+        if (Array.IndexOf(effects, owner.GetType().Name + "." + field) >= 0) prefab.AddComponent<EffectDestroy>().d_time = 0.5f;
     }
 
     // Runs one typed command; false when the program ends.

@@ -124,7 +124,7 @@ public class BattleTests
         using (Game g = start())
         {
             g.cmd("wait 243");
-            UnityEngine.Random.InitState(2);
+            UnityEngine.Random.InitState(3);
             g.cmd("tap " + pos(g, "takara_tujo_def(Clone)", "[TakaraTujo]"), "wait 1");
             Assert.Equal("プリンセスストーン+50", text(g, "takara_kakunin_def(Clone)/Canvas/info_bg/Image/text2"));
             List<string> shown = g.cmd("send takara_kakunin_def(Clone) okTap", "wait 1.5");

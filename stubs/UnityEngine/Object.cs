@@ -359,7 +359,7 @@ namespace UnityEngine
             if (t == typeof(AudioClip)) return new AudioClip { name = name };
             if (t == typeof(Material)) return new Material { name = name };
             if (t == typeof(TextAsset)) return new TextAsset { name = name };
-            bool prefab = field.EndsWith("_def");
+            bool prefab = System.Text.RegularExpressions.Regex.IsMatch(field, "_def[0-9]*$");
             GameObject obj = prefab ? new GameObject(name, null, true) : new GameObject(name, owner.transform, false);
             if (prefab && Host.PrefabMade != null && t == typeof(GameObject)) Host.PrefabMade(owner_script, field, obj);
             if (t == typeof(GameObject)) return obj;
