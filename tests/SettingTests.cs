@@ -64,10 +64,11 @@ public class SettingTests
         string dir = Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N"));
         using (Game g = open(new Game(dir, keep_dir: true)))
         {
-            string before = coin(g);
+            g.bm.addCoin(12342678);
+            Assert.Equal("12,345K", coin(g));
             g.cmd("send " + S + " changeKeta", "send " + S + " changeEffect", "send " + S + " changeDamage",
                 "send " + S + " changeCoinEffect", "send " + S + " changeCoin", "send " + S + " ninzuTap", "send " + S + " changeGengo");
-            Assert.NotEqual(before, coin(g));
+            Assert.Equal("1234万5678", coin(g));
             Assert.Equal("SE", text(g, S + "/info_bg/obj/se/text"));
             g.cmd("quit");
         }
