@@ -682,7 +682,7 @@ public partial class BattleManager : MonoBehaviour
 		}
 		else
 		{
-			sns_text = no + "ゲーム継続で転生リングを" + cnt + "個GET！！\u0080n" + "プリンセスチャンスで転生リングを大量ゲット！！\u0080n" + "#超ダメージ姫さま";
+			sns_text = no + "ゲーム継続で転生リングを" + cnt + "個GET！！\u0080\n" + "プリンセスチャンスで転生リングを大量ゲット！！\u0080\n" + "#超ダメージ姫さま";
 		}
 		sns_url = "https://game.example/url/sdprincess.html";
 
