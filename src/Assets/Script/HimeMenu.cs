@@ -535,14 +535,14 @@ public class HimeMenu : MonoBehaviour
 				//効果設定
 				gameObject.transform.FindChild("damage").GetComponent<Text>().text = (60 + (10 * (BattleManager.getInstance().getHimeLv(no) - 1))) + "秒間タップのバースト率+20%";
 				gameObject.transform.FindChild("LvUpButton").FindChild("lv_up").GetComponent<Text>().text = "レベルアップ";
-				gameObject.transform.FindChild("LvUpButton").FindChild("up").GetComponent<Text>().text = "+5秒";
+				gameObject.transform.FindChild("LvUpButton").FindChild("up").GetComponent<Text>().text = "+10秒";
 			}
 			else
 			{
 				//効果設定
 				gameObject.transform.FindChild("damage").GetComponent<Text>().text = (60 + (10 * (BattleManager.getInstance().getHimeLv(no) - 1))) + "sec Tap burst rate + 20%";
 				gameObject.transform.FindChild("LvUpButton").FindChild("lv_up").GetComponent<Text>().text = "LvUp";
-				gameObject.transform.FindChild("LvUpButton").FindChild("up").GetComponent<Text>().text = "+5 Sec";
+				gameObject.transform.FindChild("LvUpButton").FindChild("up").GetComponent<Text>().text = "+10 Sec";
 			}
 		}
 
@@ -607,14 +607,14 @@ public class HimeMenu : MonoBehaviour
 				//効果設定
 				gameObject.transform.FindChild("damage").GetComponent<Text>().text = (60 + (10 * (BattleManager.getInstance().getHimeLv(no) - 1))) + "秒間仲間のバースト率+20%";
 				gameObject.transform.FindChild("LvUpButton").FindChild("lv_up").GetComponent<Text>().text = "レベルアップ";
-				gameObject.transform.FindChild("LvUpButton").FindChild("up").GetComponent<Text>().text = "+5秒";
+				gameObject.transform.FindChild("LvUpButton").FindChild("up").GetComponent<Text>().text = "+10秒";
 			}
 			else
 			{
 				//効果設定
 				gameObject.transform.FindChild("damage").GetComponent<Text>().text = (60 + (10 * (BattleManager.getInstance().getHimeLv(no) - 1))) + "sec fellow burst rate + 20%";
 				gameObject.transform.FindChild("LvUpButton").FindChild("lv_up").GetComponent<Text>().text = "LvUp";
-				gameObject.transform.FindChild("LvUpButton").FindChild("up").GetComponent<Text>().text = "+5 Sec";
+				gameObject.transform.FindChild("LvUpButton").FindChild("up").GetComponent<Text>().text = "+10 Sec";
 			}
 		}
 
