@@ -18,7 +18,7 @@ public class Ui_Kiyaku : MonoBehaviour {
 		}
 		else
 		{
-			transform.FindChild("Canvas").FindChild("PolicyMenuBg").FindChild("Text").GetComponent<Text>().text = "ActOnSpecified\nCommercialTransactions";
+			transform.FindChild("Canvas").FindChild("PolicyMenuBg").FindChild("Text").GetComponent<Text>().text = "Terms of Use";
 		}
 
 	}
