@@ -248,20 +248,14 @@ public static class Program
     {
         foreach (MonoBehaviour c in obj.GetComponents())
         {
-            MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            if (arg != null || m == null)
-            {
-                foreach (MethodInfo mi in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                {
-                    if (mi.Name == method && mi.GetParameters().Length == 1) m = mi;
-                }
-            }
+            int count = arg == null ? 0 : 1;
+            MethodInfo m = Host.FindMethod(c.GetType(), method, count) ?? Host.FindMethod(c.GetType(), method, 1 - count);
             if (m == null) continue;
             object[] args = null;
             if (m.GetParameters().Length == 1)
             {
                 Type type = m.GetParameters()[0].ParameterType;
-                object value = arg;
+                object value = Host.Convert(arg, type);
                 if (typeof(Component).IsAssignableFrom(type))
                 {
                     Component target = obj.GetComponent(type);
@@ -269,19 +263,9 @@ public static class Program
                     if (arg != null && f != null) f.SetValue(target, int.Parse(arg));
                     value = target;
                 }
-                else if (type == typeof(int)) value = int.Parse(arg);
-                else if (type == typeof(float)) value = parseFloat(arg);
-                else if (type == typeof(bool)) value = bool.Parse(arg);
                 args = new object[] { value };
             }
-            try
-            {
-                m.Invoke(c, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                Host.Report(e.InnerException);
-            }
+            Host.Call(c, m, args);
             return true;
         }
         return false;

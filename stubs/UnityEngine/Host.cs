@@ -16,6 +16,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Object> destroy_list = new List<Object>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        static readonly List<MonoBehaviour> unstarted = new List<MonoBehaviour>();
         internal static readonly List<Collider2D> colliders = new List<Collider2D>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Action> tickers = new List<Action>();
@@ -50,7 +51,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in roots.ToArray()) DestroyNow(g);
-            roots.Clear(); behaviours.Clear(); colliders.Clear(); coroutines.Clear(); posted.Clear();
+            roots.Clear(); behaviours.Clear(); unstarted.Clear(); colliders.Clear(); coroutines.Clear(); posted.Clear();
             destroy_list.Clear(); Errors.Clear();
             pending_scene = null;
             Input.Clear();
@@ -69,7 +70,11 @@ namespace UnityEngine
 
         internal static void Register(Component c)
         {
-            if (c is MonoBehaviour) behaviours.Add((MonoBehaviour)c);
+            if (c is MonoBehaviour)
+            {
+                behaviours.Add((MonoBehaviour)c);
+                unstarted.Add((MonoBehaviour)c);
+            }
             if (c is Collider2D) colliders.Add((Collider2D)c);
         }
 
@@ -109,16 +114,18 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
+        // Start for the scripts not started yet that are live now (a script of a prefab or a hidden object waits).
         static void StartNew()
         {
             bool again = true;
             while (again)
             {
                 again = false;
-                foreach (MonoBehaviour b in behaviours.ToArray())
+                foreach (MonoBehaviour b in unstarted.ToArray())
                 {
-                    if (b.started || !Live(b)) continue;
+                    if (!Live(b)) continue;
                     b.started = true;
+                    unstarted.Remove(b);
                     again = true;
                     MethodInfo m = FindMethod(b.GetType(), "Start", 0);
                     if (m == null) continue;
@@ -126,7 +133,6 @@ namespace UnityEngine
                     if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r, null);
                 }
             }
-            behaviours.RemoveAll(b => b.destroyed);
         }
 
         static bool Live(MonoBehaviour b)
@@ -147,12 +153,15 @@ namespace UnityEngine
 
         public static void FlushDestroys()
         {
+            if (destroy_list.Count == 0) return;
             while (destroy_list.Count > 0)
             {
                 Object[] list = destroy_list.ToArray();
                 destroy_list.Clear();
                 foreach (Object o in list) DestroyNow(o);
             }
+            behaviours.RemoveAll(b => b.destroyed);
+            unstarted.RemoveAll(b => b.destroyed);
         }
 
         static void DestroyNow(Object o)

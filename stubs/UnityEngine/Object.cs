@@ -90,11 +90,9 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components)
-                if (c is T && !c.destroyed) return (T)(object)c;
             Type type = typeof(T);
-            if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type)) return default(T);
-            return (T)(object)AddComponent(type);
+            if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type)) return (T)(object)FindComponent(type);
+            return (T)(object)GetComponent(type);
         }
 
         internal Component FindComponent(Type type)
