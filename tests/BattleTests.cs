@@ -11,16 +11,9 @@ using BigInteger = System.Numerics.BigInteger;
 public class BattleTests
 {
     // A player past the tutorial who already had today's login bonus, Iris at level lv; Main is up.
-    static Game start(int lv = 1, string dir = null, bool keep = false)
+    static Game start(int lv = 1, bool keep = false)
     {
-        dir = dir ?? Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N"));
-        Host.DataPath = dir;
-        SaveData s = new SaveData();
-        s.tyutori_no = 100;
-        s.login_day = Util.getTimeDay(DateTimeOffset.Now.ToUnixTimeSeconds());
-        s.hime_lv[0] = lv;
-        FileController.save(s);
-        Game g = new Game(dir, keep);
+        Game g = new Game(Game.saved(s => s.hime_lv[0] = lv), keep);
         g.cmd("wait 8");
         return g;
     }
@@ -159,10 +152,10 @@ public class BattleTests
     [Fact]
     public void TheEnemysHpIsKeptAcrossARestart()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N"));
-        string hp;
-        using (Game g = start(1, dir, true))
+        string dir, hp;
+        using (Game g = start(1, true))
         {
+            dir = g.dir;
             g.cmd("tap 0 100", "tap 0 100", "quit");
             hp = g.save.hp;
         }

@@ -16,10 +16,25 @@ public class Game : IDisposable
 
     public Game(string data_dir = null, bool keep_dir = false)
     {
-        dir = data_dir ?? Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N"));
+        dir = data_dir ?? newDir();
         keep = keep_dir;
         Host.Output = output.Add;
         Program.start(dir);
+    }
+
+    public static string newDir() { return Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N")); }
+
+    // A new data folder holding a save past the tutorial with today's login bonus taken, changed by set.
+    public static string saved(Action<SaveData> set = null)
+    {
+        string dir = newDir();
+        Host.DataPath = dir;
+        SaveData s = new SaveData();
+        s.tyutori_no = 100;
+        s.login_day = Util.getTimeDay(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+        if (set != null) set(s);
+        FileController.save(s);
+        return dir;
     }
 
     // Runs typed commands; returns what they printed.

@@ -16,7 +16,7 @@ public class GrowthTests
     // The game started on a prepared save (tutorial done, Japanese number grouping), the login bonus closed.
     static Game start(Action<SaveData> set)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N"));
+        string dir = Game.newDir();
         Host.DataPath = dir;
         SaveData s = new SaveData();
         s.tyutori_no = 100;

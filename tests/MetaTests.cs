@@ -13,16 +13,7 @@ public class MetaTests
     // A player past the tutorial (Japanese number grouping), today's login bonus taken; optionally the cloud store's file (ncmb.json).
     static Game start(Action<SaveData> edit = null, string ncmb = null, bool keep_dir = false)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N"));
-        Host.DataPath = dir;
-        SaveData s = new SaveData();
-        s.tyutori_no = 100;
-        s.user_id = MY_ID;
-        s.user_name = "Alice";
-        s.keta_kbn = 1;
-        s.login_day = Util.getTimeDay(DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-        if (edit != null) edit(s);
-        FileController.save(s);
+        string dir = Game.saved(s => { s.user_id = MY_ID; s.user_name = "Alice"; s.keta_kbn = 1; if (edit != null) edit(s); });
         if (ncmb != null) File.WriteAllText(Path.Combine(dir, "ncmb.json"), ncmb);
         Game g = new Game(dir, keep_dir);
         g.cmd("wait 10");

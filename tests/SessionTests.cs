@@ -23,19 +23,6 @@ public class SessionTests
 
     static long now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
-    // A data folder holding a save past the tutorial (named, today's login bonus taken), changed by set.
-    static string saved(Action<SaveData> set)
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N"));
-        Host.DataPath = dir;
-        SaveData s = new SaveData();
-        s.tyutori_no = 100;
-        s.user_name_flg = 1;
-        s.login_day = Util.getTimeDay(now());
-        set(s);
-        FileController.save(s);
-        return dir;
-    }
 
     // Taps (once a second) until done.
     static void tapUntil(Game g, Func<bool> done)
@@ -144,7 +131,7 @@ public class SessionTests
     [Fact]
     public void TheLastTutorialStepComesAtTheThirdStagesBossAndEndsIt()
     {
-        using (Game g = new Game(saved(s => { s.tyutori_no = 50; s.stage_no = 3; s.battle_no = 10; s.hp = "1"; s.hp_max = "1"; })))
+        using (Game g = new Game(Game.saved(s => { s.tyutori_no = 50; s.stage_no = 3; s.battle_no = 10; s.hp = "1"; s.hp_max = "1"; })))
         {
             g.cmd("wait 8", "tap 0 100", "wait 3");
             Assert.Equal(55, g.save.tyutori_no);
@@ -157,7 +144,7 @@ public class SessionTests
     [Fact]
     public void ProgressIsSavedEveryMinuteAndOnPauseAndComesBackOnRestart()
     {
-        string dir = saved(s => { s.coin = "100000"; });
+        string dir = Game.saved(s => { s.coin = "100000"; });
         string lv_up = "send Main/hime_menu_layer/hime_menu_def(Clone) addLv";
         using (Game g = new Game(dir, keep_dir: true))
         {
@@ -181,7 +168,7 @@ public class SessionTests
     [Fact]
     public void NothingIsSavedBeforeTheTutorialSoTheOpeningComesBack()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N"));
+        string dir = Game.newDir();
         using (Game g = new Game(dir, keep_dir: true))
         {
             g.cmd("wait 8", "type user_name(Clone)/Canvas/Image/InputField Alice", "send user_name(Clone) checkOk", "wait 2", "pause");
@@ -197,7 +184,7 @@ public class SessionTests
     [Fact]
     public void TheLoginBonusGivesStonesOnceADay()
     {
-        string dir = saved(s => { s.login_day = 0; s.login_day_cnt = 3; s.daia = 10; });
+        string dir = Game.saved(s => { s.login_day = 0; s.login_day_cnt = 3; s.daia = 10; });
         using (Game g = new Game(dir, keep_dir: true))
         {
             g.cmd("wait 8");
@@ -221,7 +208,7 @@ public class SessionTests
     [Fact]
     public void AfterTenMinutesAwayTheComebackButtonPaysCoins()
     {
-        using (Game g = new Game(saved(s => { s.end_time = now() - 3600; s.coin = "0"; })))
+        using (Game g = new Game(Game.saved(s => { s.end_time = now() - 3600; s.coin = "0"; })))
         {
             g.cmd("wait 8");
             Assert.True(fukki(g).activeSelf);
@@ -237,7 +224,7 @@ public class SessionTests
     [Fact]
     public void UnderTenMinutesAwayThereIsNoComebackButton()
     {
-        using (Game g = new Game(saved(s => { s.end_time = now() - 300; s.coin = "0"; })))
+        using (Game g = new Game(Game.saved(s => { s.end_time = now() - 300; s.coin = "0"; })))
         {
             g.cmd("wait 8");
             Assert.False(fukki(g).activeSelf);
@@ -254,7 +241,7 @@ public class SessionTests
     [Fact]
     public void TheStartupNoticeFollowsTheLoginBonusOnce()
     {
-        string dir = saved(s => { s.login_day = 0; });
+        string dir = Game.saved(s => { s.login_day = 0; });
         notice(dir, 3);
         using (Game g = new Game(dir))
         {
@@ -271,7 +258,7 @@ public class SessionTests
     [Fact]
     public void AStartupNoticeAlreadySeenIsNotShownAgain()
     {
-        string dir = saved(s => { s.login_day = 0; s.info_kbn = 3; });
+        string dir = Game.saved(s => { s.login_day = 0; s.info_kbn = 3; });
         notice(dir, 3);
         using (Game g = new Game(dir))
         {

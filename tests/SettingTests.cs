@@ -61,7 +61,7 @@ public class SettingTests
     [Fact]
     public void J37_DisplayAndLanguageSettingsAreKeptAfterARestart()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N"));
+        string dir = Game.newDir();
         using (Game g = open(new Game(dir, keep_dir: true)))
         {
             g.bm.addCoin(12342678);

@@ -23,14 +23,7 @@ public class ShopTests
     // A player past the tutorial with 1000 stones, today's login bonus taken; game_def rows as JSON (or none).
     static Game start(Action<SaveData> edit = null, string game_def = null, bool keep_dir = false)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "sdp-test-" + Guid.NewGuid().ToString("N"));
-        Host.DataPath = dir;
-        SaveData s = new SaveData();
-        s.tyutori_no = 100;
-        s.daia = 1000;
-        s.login_day = Util.getTimeDay(now());
-        if (edit != null) edit(s);
-        FileController.save(s);
+        string dir = Game.saved(s => { s.daia = 1000; if (edit != null) edit(s); });
         if (game_def != null) File.WriteAllText(Path.Combine(dir, "ncmb.json"), "{\"game_def\": [" + game_def + "]}");
         Game g = new Game(dir, keep_dir);
         g.cmd("wait 10");
