@@ -78,6 +78,8 @@ public class GrowthTests
             Assert.Equal(24, g.save.hime_lv[0]);
             Assert.Equal("8667", g.save.coin);
             Assert.Contains("text=\"871\"", show(g, "Main/statu_obj/tap_damage"));
+            g.cmd("send Main/ui_up_obj/Canvas/setting showSetting", "wait 1", "send Main/Setting/Canvas/setting dataTap", "wait 1");
+            Assert.Contains("text=\"24\"", show(g, "Main/Setting/Canvas/setting/data/bg/6/cnt"));
             Assert.Empty(Host.Errors);
         }
     }

@@ -740,6 +740,12 @@ public partial class BattleManager : MonoBehaviour
     {
         save_data.hime_lv[0]+= no;
 
+        //セーブ用
+        if (save_data.hime_lv[0] > save_data.max_hime_lv)
+        {
+            save_data.max_hime_lv = save_data.hime_lv[0];
+        }
+
         this.setKoukaParam();
 
         for (int i = 0; i < hime_menu.Length; i++)
