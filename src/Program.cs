@@ -61,6 +61,8 @@ public static class Program
         bm.data_obj.name = "data";
         bm.data_obj.transform.SetParent(bm.setting_obj.transform);
         bm.data_obj.SetActive(false);
+        // The user-name dialog (first run and rename) takes 12 letters at most.
+        bm.user_name.transform.FindChild("Canvas/Image/InputField").GetComponent<InputField>().characterLimit = 12;
     }
 
     // What the scene's prefabs hold that a blank placeholder can't give: the script a prefab carries where the code
@@ -171,7 +173,10 @@ public static class Program
                     string typed = words.Count > 2 ? string.Join(" ", words.GetRange(2, words.Count - 2)) : "";
                     int cut = words[1].LastIndexOf('/');
                     Transform field = cut < 0 ? find(words[1]).transform : find(words[1].Substring(0, cut)).transform.FindChild(words[1].Substring(cut + 1));
-                    field.GetComponent<InputField>().text = typed;
+                    // The field stops taking letters at its limit, as the phone's does.
+                    InputField input = field.GetComponent<InputField>();
+                    if (input.characterLimit > 0 && typed.Length > input.characterLimit) typed = typed.Substring(0, input.characterLimit);
+                    input.text = typed;
                     field.FindChild("Text").GetComponent<Text>().text = typed;
                     break;
                 }
@@ -234,6 +239,12 @@ public static class Program
         if (!obj.activeInHierarchy) throw new Exception(path(obj) + " is hidden");
         Button button = (Button)obj.FindComponent(typeof(Button));
         if (button != null && !button.interactable) throw new Exception(path(obj) + " can't be pressed now");
+        // A shown lock overlay over the row ("Lv.Nでアンロック") takes the touch.
+        for (Transform t = obj.transform; t != null; t = t.parent)
+        {
+            foreach (Transform c in t.GetChildren())
+                if (c.gameObject.name == "mada_bg" && c.gameObject.activeSelf) throw new Exception(path(obj) + " is locked");
+        }
         string bound;
         if (button_targets.TryGetValue(path(obj), out bound)) obj = find(bound);
         // A button's binding calls the script on the button or on the object that holds it.

@@ -48,7 +48,7 @@ public class GrowthTests
     {
         int before = g.save.kakera;
         int cost = g.bm.getHituyouKakeraCnt();
-        g.cmd("send Main showMenu 3", "wait 1", "send Main/Gatya showItemGetKakunin", "wait 1", "send Main/Gatya showGatyaMain", "wait 4");
+        g.cmd("send Main showMenu 3", "wait 1", "send Main/Gatya showItemGetKakunin", "wait 1", "send Main/Gatya/Canvas/kakunin_dialog/ok showGatyaMain", "wait 4");
         return g.save.kakera - before + cost;
     }
 
@@ -87,12 +87,15 @@ public class GrowthTests
     [Fact]
     public void J17_SkillRowUnlocksTheSkillButton()
     {
-        using (Game g = start(s => { s.coin = "20000"; s.hime_lv[0] = 10; }))
+        using (Game g = start(s => { s.coin = "20000"; s.hime_lv[0] = 9; }))
         {
             Assert.Contains("skill0/skill_non (0, 0)", show(g, "Main/statu_obj/skill0"));
-            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "#1 addLv", "wait 1");
+            // Locked below Lv 10: the row's overlay takes the press; at Lv 10 it goes.
+            Assert.Contains("is locked", string.Join("\n", g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "#1/LvUpButton addLv")));
+            Assert.Equal(0, g.save.hime_lv[1]);
+            g.cmd("send " + HIME + "/LvUpButton addLv", "send " + HIME + "#1/LvUpButton addLv", "wait 1");
             Assert.Equal(1, g.save.hime_lv[1]);
-            Assert.Equal("11842", g.save.coin);
+            Assert.Equal("10086", g.save.coin);
             Assert.Contains("skill0/skill_non hidden", show(g, "Main/statu_obj/skill0"));
             Assert.Equal(1, find(g, "Main/statu_obj/skill0").GetComponent<SkillButton>().kbn);
             Assert.Empty(Host.Errors);
@@ -187,6 +190,7 @@ public class GrowthTests
             string dialog = show(g, "Main/Gatya/Canvas/kakunin_dialog");
             Assert.Contains("kakunin_dialog/ok hidden", dialog);
             Assert.Contains("転生リングがたりません", dialog);
+            Assert.Contains("is hidden", string.Join("\n", g.cmd("send Main/Gatya/Canvas/kakunin_dialog/ok showGatyaMain")));
             g.cmd("send Main/Gatya hideGatyaKakuninStart", "wait 1");
             Assert.Equal(20, g.save.kakera);
             Assert.Equal(0, g.save.item_lv.Sum());
@@ -262,7 +266,7 @@ public class GrowthTests
         using (Game g = start(prepareTensei))
         {
             int ring = g.bm.getTenseiGetRing();
-            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "#7 addLv", "wait 8");
+            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "#7/LvUpButton addLv", "wait 8");
             Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0 }, g.save.hime_lv);
             Assert.All(g.save.nakama_lv, lv => Assert.Equal(0, lv));
             Assert.Equal("0", g.save.coin);
@@ -283,9 +287,12 @@ public class GrowthTests
     {
         using (Game g = start(prepareTensei))
         {
-            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "#7 addLv", "wait 8");
-            g.save.hime_lv[0] = 600;
-            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "#7 addLv", "wait 8");
+            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "#7/LvUpButton addLv", "wait 8");
+            // Below Lv 600 the row is locked; at Lv 600 it opens again.
+            Assert.Contains("is locked", string.Join("\n", g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "#7/LvUpButton addLv", "wait 8")));
+            Assert.Equal(1, g.save.tensei_cnt);
+            g.save.hime_lv[0] = 599; g.save.coin = "1000000000000000000000000000000";
+            g.cmd("send " + HIME + "/LvUpButton addLv", "send " + HIME + "#7/LvUpButton addLv", "wait 8");
             Assert.Equal(2, g.save.tensei_cnt);
             Assert.Equal(1, g.save.hime_lv[0]);
         }

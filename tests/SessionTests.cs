@@ -43,8 +43,9 @@ public class SessionTests
     {
         using (Game g = new Game())
         {
-            g.cmd("wait 8", "type user_name(Clone)/Canvas/Image/InputField Alice", "send user_name(Clone) checkOk", "wait 2");
-            Assert.Equal("Alice", g.save.user_name);
+            // The field keeps the first 12 letters ("※最大12文字").
+            g.cmd("wait 8", "type user_name(Clone)/Canvas/Image/InputField AliceLiddellWonderla", "send user_name(Clone) checkOk", "wait 2");
+            Assert.Equal("AliceLiddell", g.save.user_name);
             Assert.Equal(1, g.save.user_name_flg);
             Assert.Contains("フェアリア王国", string.Join("\n", g.cmd("show terop_def(Clone)/Canvas/Text")));
             Assert.Contains("text=\"第1章\"", string.Join("\n", g.cmd("wait 18", "show Main/story_obj/title")));

@@ -45,7 +45,7 @@ public class ShopTests
     static void buy(Game g, int no)
     {
         shopTab(g);
-        g.cmd("send " + row(no) + " buy", "wait 1", "send Main/shop_info hideInfo", "wait 2");
+        g.cmd("send " + row(no) + "/LvUpButton buy", "wait 1", "send Main/shop_info hideInfo", "wait 2");
     }
 
     static bool offered(Game g, int no)
@@ -98,7 +98,7 @@ public class ShopTests
             for (int no = 0; no <= 5; no++)
             {
                 Assert.False(offered(g, no));
-                g.cmd("send " + row(no) + " buy", "wait 1");
+                g.cmd("send " + row(no) + "/LvUpButton buy", "wait 1");
                 Assert.Contains(" hidden", g.cmd("show Main/shop_info").Last());
             }
             Assert.Equal(40, g.save.daia);
@@ -123,7 +123,7 @@ public class ShopTests
         {
             int daia = g.save.daia;
             shopTab(g);
-            g.cmd("send " + row(7) + " buy", "wait 1");
+            g.cmd("send " + row(7) + "/LvUpButton buy", "wait 1");
             Assert.Contains("動画広告を見て", shown(g, "dougaKakunin_def(Clone)"));
             Assert.Contains("ad: Unity Ads video \"rewardedVideo\" would show", g.cmd("send dougaKakunin_def(Clone) okTap", "wait 2"));
             int add = g.save.daia - daia;
@@ -133,7 +133,7 @@ public class ShopTests
             g.cmd("send movie_bonus_def(Clone) okTap", "wait 1");
             Assert.False(offered(g, 7));
             Assert.Contains("text=\"あと20分\"", shown(g, "Main/ui_up_obj/Canvas/douga/Text"));
-            g.cmd("send " + row(7) + " buy", "send Main dougaKakunin 1", "wait 1");
+            g.cmd("send " + row(7) + "/LvUpButton buy", "send Main dougaKakunin 1", "wait 1");
             Assert.Null(g.root("dougaKakunin_def(Clone)"));
             Assert.Equal(daia + add, g.save.daia);
         }
@@ -158,7 +158,7 @@ public class ShopTests
             int daia = g.save.daia;
             StandInStore.PayNextPurchase();
             shopTab(g);
-            Assert.Contains("store: purchase of kakin_daiya5 paid (test)", g.cmd("send " + row(13) + " buy", "wait 1"));
+            Assert.Contains("store: purchase of kakin_daiya5 paid (test)", g.cmd("send " + row(13) + "/LvUpButton buy", "wait 1"));
             Assert.Equal(daia + 4800, g.save.daia);
             Assert.Equal(4000, g.save.kakin_cnt);
             Assert.Equal(4000, g.save.kakin_total_cnt);
@@ -174,7 +174,7 @@ public class ShopTests
         using (Game g = start())
         {
             shopTab(g);
-            Assert.Contains("store: purchase of kakin_syosinsya declined (unpaid)", g.cmd("send " + row(8) + " buy", "wait 1"));
+            Assert.Contains("store: purchase of kakin_syosinsya declined (unpaid)", g.cmd("send " + row(8) + "/LvUpButton buy", "wait 1"));
             Assert.Contains("購入できませんでした。", shown(g, "kakin_error_def(Clone)"));
             Assert.Equal(1000, g.save.daia);
             Assert.Equal(0, g.save.kakin_cnt + g.save.kakin_total_cnt + g.save.syosinsya_kakin + g.save.banner_kbn + g.save.kakera);
@@ -192,7 +192,7 @@ public class ShopTests
             StandInStore.PayNextPurchase();
             shopTab(g);
             Assert.True(offered(g, 8));
-            g.cmd("send " + row(8) + " buy", "wait 1");
+            g.cmd("send " + row(8) + "/LvUpButton buy", "wait 1");
             Assert.Equal(2000, g.save.daia);
             Assert.Equal(500, g.save.kakin_cnt);
             Assert.Equal(300, g.save.kakera);

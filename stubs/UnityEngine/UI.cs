@@ -36,6 +36,7 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public string text = "";
+        public int characterLimit;
     }
 }
 
