@@ -344,9 +344,9 @@ public static class Program
         foreach (MonoBehaviour c in g.GetComponents()) scripts.Add(c.GetType().Name);
         if (scripts.Count > 0) s.Append(" [" + string.Join(",", scripts) + "]");
         Text text = (Text)g.FindComponent(typeof(Text));
-        if (text != null && text.text != "") s.Append(" text=\"" + text.text.Replace("\n", "\\n") + "\"");
+        if (text != null && !string.IsNullOrEmpty(text.text)) s.Append(" text=\"" + text.text.Replace("\n", "\\n") + "\"");
         TextMeshProUGUI tmp = (TextMeshProUGUI)g.FindComponent(typeof(TextMeshProUGUI));
-        if (tmp != null && tmp.text != "") s.Append(" text=\"" + tmp.text.Replace("\n", "\\n") + "\"");
+        if (tmp != null && !string.IsNullOrEmpty(tmp.text)) s.Append(" text=\"" + tmp.text.Replace("\n", "\\n") + "\"");
         InputField input = (InputField)g.FindComponent(typeof(InputField));
         if (input != null && input.text != "") s.Append(" input=\"" + input.text + "\"");
         SpriteRenderer sr = (SpriteRenderer)g.FindComponent(typeof(SpriteRenderer));

@@ -109,7 +109,7 @@ public class SettingTests
                 "send voice_all_def(Clone) voiceTap 2", "wait 1", "type " + A + "/Body wake");
             string set = string.Join("\n", g.cmd("send " + S + " alermCloseTap", "wait 1"));
             Assert.Contains("#838860 at ", set);
-            Assert.Contains("07:30:00 \"超ダメージ姫さま\" \"wake\" sound voice_hime[2]", set);
+            Assert.Contains("07:30:00 repeating every 86400 s \"超ダメージ姫さま\" \"wake\" sound voice_hime[2]", set);
             Assert.Equal(new[] { 7, 30, 1, 2 }, new[] { g.save.alerm_time_1[0], g.save.alerm_time_2[0], g.save.alerm_kbn[0], g.save.alerm_alerm[0] });
 
             g.cmd("send " + S + " changeTuti");
@@ -119,6 +119,16 @@ public class SettingTests
             g.cmd("send " + S + " changeTuti", "send " + S + " alermTap", "wait 1", "send " + A + " buttonTap");
             Assert.DoesNotContain(g.cmd("send " + S + " alermCloseTap", "wait 1"), l => l.Contains(" at "));
             Assert.Equal(-2, g.save.alerm_kbn[0]);
+
+            // A 1回 alarm rings once; when its time has passed it reads 終了 and is not scheduled again.
+            const string B = S + "/alerm/bg/alerm2";
+            string once = string.Join("\n", g.cmd("send " + S + " alermTap", "wait 1", "send " + B + " buttonTap", "send " + B + "/Dropdown1 OnValueChanged 6", "send " + S + " alermCloseTap", "wait 1"));
+            Assert.Contains("#838861 at ", once);
+            Assert.Contains("06:00:00 once", once);
+            g.save.alerm_time_one_time[1] = DateTimeOffset.Now.ToUnixTimeSeconds() - 60;
+            Assert.DoesNotContain(g.cmd("send " + S + " alermTap", "wait 1", "send " + S + " alermCloseTap", "wait 1"), l => l.Contains("#838861 at "));
+            g.cmd("send " + S + " alermTap", "wait 1");
+            Assert.Equal("終了", text(g, B + "/Dropdown3/Label"));
             Assert.Empty(Host.Errors);
         }
     }
@@ -190,9 +200,12 @@ public class SettingTests
     [Fact]
     public void J42_RestoreWithIdAndPasswordReplacesTheSaveAndMarksTheRecordUsed()
     {
-        using (Game g = open(new Game()))
+        // On the field Meido and the ninja (with her double); the record holds Meido and Sensi.
+        using (Game g = open(new Game(Game.saved(s => { s.nakama_lv[0] = 1; s.nakama_lv[5] = 1; })), false))
         {
+            g.save.nakama_lv[5] = 0; g.save.nakama_lv[1] = 1;
             restoreRecord(g);
+            g.save.nakama_lv[5] = 1; g.save.nakama_lv[1] = 0;
             enterRestore(g, "secret");
             Assert.EndsWith("のデータが\n見つかりました。\n復元しますか？", text(g, "db_kekka_def(Clone)/Canvas/obj/info"));
             g.cmd("send db_kekka_def(Clone) okTap", "wait 6");
@@ -200,6 +213,7 @@ public class SettingTests
             Assert.Equal("111122223333", g.save.user_id);
             Assert.Equal("987654", FileController.load().coin);
             Assert.Equal("987,654", coin(g));
+            Assert.Equal(new[] { "[Meido]", "[Sensi]" }, g.cmd("show Main/nakama_layer").Where(l => l.Contains("(Clone) (")).Select(l => l.Split(' ')[3]));
             Assert.Equal(3, (int)rows(g).Single(r => (string)r["pass"] == "secret")["kbn"]);
             Assert.Empty(Host.Errors);
         }

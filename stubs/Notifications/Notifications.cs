@@ -1,14 +1,14 @@
 // Stand-in for the Area730 local-notification plugin (Android, and its iOS side): nothing reaches the phone; each call
-// prints what would be scheduled, cancelled or shown. The iOS permission is remembered for the run.
+// prints what would be scheduled (once, or repeating every so many seconds), cancelled or shown. The iOS permission is remembered for the run.
 using UnityEngine;
 
 namespace Area730.Notifications
 {
     public static class AndroidNotifications
     {
-        public static void scheduleNotification(int id, System.DateTime fire_time, string title, string body, string sound)
+        public static void scheduleNotification(int id, System.DateTime fire_time, long repeat_seconds, string title, string body, string sound)
         {
-            Host.Log("notification: Android #" + id + " at " + fire_time.ToString("yyyy-MM-dd HH:mm:ss") + " \"" + title + "\" \"" + body + "\" sound " + sound);
+            Host.Log("notification: Android #" + id + " at " + fire_time.ToString("yyyy-MM-dd HH:mm:ss") + (repeat_seconds > 0 ? " repeating every " + repeat_seconds + " s" : " once") + " \"" + title + "\" \"" + body + "\" sound " + sound);
         }
 
         public static void cancelNotification(int id)
@@ -45,9 +45,9 @@ namespace Area730.Notifications.IOS
             Host.Log("notification: iOS permission asked and given");
         }
 
-        public static void scheduleNotification(int id, System.DateTime fire_time, string title, string body, string sound)
+        public static void scheduleNotification(int id, System.DateTime fire_time, long repeat_seconds, string title, string body, string sound)
         {
-            Host.Log("notification: iOS #" + id + " at " + fire_time.ToString("yyyy-MM-dd HH:mm:ss") + " \"" + title + "\" \"" + body + "\" sound " + sound);
+            Host.Log("notification: iOS #" + id + " at " + fire_time.ToString("yyyy-MM-dd HH:mm:ss") + (repeat_seconds > 0 ? " repeating every " + repeat_seconds + " s" : " once") + " \"" + title + "\" \"" + body + "\" sound " + sound);
         }
 
         public static void cancelNotification(int id)

@@ -245,6 +245,26 @@ public partial class BattleManager : MonoBehaviour
     public void dataFukugen()
     {
         FileController.save(save_data);
+        //前のデータの仲間を消して（転生と同じく分身も）、復元した仲間を出す（Start と同じ）
+        for (int i = 0; i < 30; i++)
+        {
+            for (int n = 0; n < 5; n++)
+            {
+                if (nakama[i, n] != null)
+                {
+                    if (i == 5 && nakama[i, n].GetComponent<Ninja>().bunsin != null)
+                    {
+                        Destroy(nakama[i, n].GetComponent<Ninja>().bunsin);
+                    }
+                    Destroy(nakama[i, n]);
+                    nakama[i, n] = null;
+                }
+            }
+            if (save_data.nakama_lv[i] >= 1)
+            {
+                addNakama(i);
+            }
+        }
         setKoukaParam();
         setHimeMenuAll();
         setNakamaMenuAll();
@@ -292,12 +312,18 @@ public partial class BattleManager : MonoBehaviour
         setLocalTuti(AndroidNotifications.cancelNotification, AndroidNotifications.scheduleNotification);
     }
 
-    //ボイスアラームを次の設定時刻に入れ直す
-    void setLocalTuti(Action<int> cancel, Action<int, DateTime, string, string, string> schedule)
+    //ボイスアラームを次の設定時刻に入れ直す（毎日は1日ごとに繰り返し、1回は鳴る時刻を覚えて、過ぎたら終了）
+    void setLocalTuti(Action<int> cancel, Action<int, DateTime, long, string, string, string> schedule)
     {
+        long now = DateTimeOffset.Now.ToUnixTimeSeconds();
         for (int i = 0; i < 4; i++)
         {
             cancel(838860 + i);
+            if (save_data.alerm_kbn[i] == 0 && save_data.alerm_time_one_time[i] != 0 && save_data.alerm_time_one_time[i] <= now)
+            {
+                save_data.alerm_kbn[i] = -1;
+                save_data.alerm_time_one_time[i] = 0;
+            }
             if (save_data.tuti_kbn == 1 && save_data.alerm_kbn[i] >= 0)
             {
                 DateTime fire_time = DateTime.Today.AddHours(save_data.alerm_time_1[i]).AddMinutes(save_data.alerm_time_2[i]);
@@ -305,7 +331,8 @@ public partial class BattleManager : MonoBehaviour
                 {
                     fire_time = fire_time.AddDays(1);
                 }
-                schedule(838860 + i, fire_time, Const.APP_NAME, save_data.alerm_str[i], getAlermVoiceName(save_data.alerm_alerm[i]));
+                save_data.alerm_time_one_time[i] = save_data.alerm_kbn[i] == 0 ? new DateTimeOffset(fire_time).ToUnixTimeSeconds() : 0;
+                schedule(838860 + i, fire_time, save_data.alerm_kbn[i] == 1 ? 86400 : 0, Const.APP_NAME, save_data.alerm_str[i], getAlermVoiceName(save_data.alerm_alerm[i]));
             }
         }
     }
