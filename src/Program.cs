@@ -96,6 +96,7 @@ public static class Program
         { "gatya_main_def", typeof(GatyaMain) },
         { "gatya_starat_def", typeof(GatyaStart) },
         { "gatya_chance_def", typeof(GatyaTobira) },
+        { "zenryoku_kakunin_def", typeof(ZenryokuKakunin) },
         { "tensei_obj_def", typeof(Tensei) },
         { "ending_def", typeof(Ending) },
         { "ShopInfo.itigeki_def", typeof(ItigekiHissatu) },

@@ -199,6 +199,32 @@ public class GrowthTests
     }
 
     [Fact]
+    public void J20_FullSummonSpendsTheRingsOfEverySummonTheyPayFor()
+    {
+        using (Game g = start(s => { for (int i = 0; i < 29; i++) s.item_lv[i] = 1; s.kakera = 2000; }))
+        {
+            const string ZENRYOKU = "zenryoku_kakunin_def(Clone)/Canvas/obj";
+            g.cmd("send Main showMenu 3", "wait 1", "send Main/Gatya showItemGetKakunin", "wait 1", "send Main/Gatya/Canvas/kakunin_dialog/ok2 tapZenryoku", "wait 1");
+            Assert.Contains("転生リングを1890個使って\\nアイテムを3回召喚しますか？", show(g, ZENRYOKU + "/info"));
+            g.cmd("send " + ZENRYOKU + "/no noTap", "wait 1");
+            Assert.Null(g.root("zenryoku_kakunin_def(Clone)"));
+            Assert.Equal(2000, g.save.kakera);
+            Assert.Equal(29, g.save.item_lv.Sum());
+            // 610 + 630 + 650 rings for three items, each shown with its new level; closed, the battle goes on.
+            g.cmd("send Main/Gatya/Canvas/kakunin_dialog/ok2 tapZenryoku", "wait 1", "send " + ZENRYOKU + "/ok okTap");
+            Assert.Equal(110, g.save.kakera);
+            Assert.Equal(32, g.save.item_lv.Sum());
+            Assert.Equal(3, show(g, ZENRYOKU + "/info").Split("Lv:").Length - 1);
+            Assert.Contains("kakunin_dialog hidden", show(g, "Main/Gatya/Canvas"));
+            g.cmd("send " + ZENRYOKU + "/ok okTap", "wait 1");
+            Assert.Null(g.root("zenryoku_kakunin_def(Clone)"));
+            Assert.True(g.bm.getTapFlg() && g.bm.getAttackFlg());
+            Assert.Contains("Main/Gatya hidden", show(g, "Main/Gatya"));
+            Assert.Empty(Host.Errors);
+        }
+    }
+
+    [Fact]
     public void J21_PrincessChanceShowsTheRingsCreditedAtTheSummon()
     {
         using (Game g = start(s => s.kakera = 100))
