@@ -125,6 +125,9 @@ public class SettingTests
             string once = string.Join("\n", g.cmd("send " + S + " alermTap", "wait 1", "send " + B + " buttonTap", "send " + B + "/Dropdown1 OnValueChanged 6", "send " + S + " alermCloseTap", "wait 1"));
             Assert.Contains("#838861 at ", once);
             Assert.Contains("06:00:00 once", once);
+            // Deleted and set again once it has rung, it rings once more.
+            g.save.alerm_time_one_time[1] = DateTimeOffset.Now.ToUnixTimeSeconds() - 60;
+            Assert.Contains(g.cmd("send " + S + " alermTap", "wait 1", "send " + B + " buttonTap", "send " + B + " buttonTap", "send " + S + " alermCloseTap", "wait 1"), l => l.Contains("#838861 at "));
             g.save.alerm_time_one_time[1] = DateTimeOffset.Now.ToUnixTimeSeconds() - 60;
             Assert.DoesNotContain(g.cmd("send " + S + " alermTap", "wait 1", "send " + S + " alermCloseTap", "wait 1"), l => l.Contains("#838861 at "));
             g.cmd("send " + S + " alermTap", "wait 1");

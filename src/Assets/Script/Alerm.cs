@@ -211,6 +211,7 @@ public class Alerm : MonoBehaviour
         BattleManager.getInstance().getSaveData().alerm_time_2[no] = 0;
         BattleManager.getInstance().getSaveData().alerm_alerm[no] = -1;
         BattleManager.getInstance().getSaveData().alerm_kbn[no] = 0;
+        BattleManager.getInstance().getSaveData().alerm_time_one_time[no] = 0;
         BattleManager.getInstance().getSaveData().alerm_str[no] = string.Empty;
         setParam();
 
