@@ -69,12 +69,12 @@ public class GrowthTests
     {
         using (Game g = start(s => s.coin = "100000"))
         {
-            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + " addLv", "send " + HIME + " addLv", "wait 1");
+            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "/LvUpButton addLv", "send " + HIME + "/LvUpButton addLv", "wait 1");
             Assert.Equal(3, g.save.hime_lv[0]);
             Assert.Equal("98764", g.save.coin);
             Assert.Contains("text=\"121\"", show(g, "Main/statu_obj/tap_damage"));
             Assert.Contains("LvUpButton2/lv_up (0, 0) text=\"Lv+21\"", show(g, HIME));
-            g.cmd("send " + HIME + " addLv2", "wait 1");
+            g.cmd("send " + HIME + "/LvUpButton2 addLv2", "wait 1");
             Assert.Equal(24, g.save.hime_lv[0]);
             Assert.Equal("8667", g.save.coin);
             Assert.Contains("text=\"871\"", show(g, "Main/statu_obj/tap_damage"));
@@ -108,7 +108,7 @@ public class GrowthTests
         using (Game g = start(s => s.coin = "100000"))
         {
             int daia = g.save.daia;
-            g.cmd("send Main showMenu 2", "wait 1", "send " + NAKAMA + " addLv", "wait 2");
+            g.cmd("send Main showMenu 2", "wait 1", "send " + NAKAMA + "/LvUpButton addLv", "wait 2");
             Assert.Equal(1, g.save.nakama_lv[0]);
             Assert.Equal("99500", g.save.coin);
             Assert.Contains("[Meido]", show(g, "Main/nakama_layer"));
@@ -116,7 +116,7 @@ public class GrowthTests
             g.cmd("send bonus_tweet_def(Clone) tweetTap", "wait 2");
             Assert.Contains(g.output, l => l.StartsWith("share: "));
             Assert.Equal(daia + 50, g.save.daia);
-            g.cmd("send " + NAKAMA + " addLv", "send " + NAKAMA + " addLv", "send " + NAKAMA + " addLv2", "wait 1");
+            g.cmd("send " + NAKAMA + "/LvUpButton addLv", "send " + NAKAMA + "/LvUpButton addLv", "send " + NAKAMA + "/LvUpButton2 addLv2", "wait 1");
             Assert.Equal(24, g.save.nakama_lv[0]);
             Assert.Equal(24, g.save.nakama_lv_up_cnt[0]);
             Assert.Empty(Host.Errors);
@@ -152,11 +152,11 @@ public class GrowthTests
     {
         using (Game g = start(s => { s.coin = "100"; s.hime_lv[0] = 10; }))
         {
-            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + " addLv", "send " + HIME + "#1 addLv", "wait 1");
+            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "/LvUpButton addLv", "send " + HIME + "#1/LvUpButton addLv", "wait 1");
             Assert.Equal(10, g.save.hime_lv[0]);
             Assert.Equal(0, g.save.hime_lv[1]);
             Assert.Contains("LvUpButton/non (0, 0)", show(g, HIME));
-            g.cmd("send Main showMenu 2", "wait 1", "send " + NAKAMA + " addLv", "wait 1");
+            g.cmd("send Main showMenu 2", "wait 1", "send " + NAKAMA + "/LvUpButton addLv", "wait 1");
             Assert.Equal(0, g.save.nakama_lv[0]);
             Assert.Null(g.root("bonus_tweet_def(Clone)"));
             Assert.Equal("100", g.save.coin);

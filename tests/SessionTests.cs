@@ -89,13 +89,13 @@ public class SessionTests
             tapUntil(g, yubi);
             g.cmd("send Main showMenu 1", "wait 1");         // princess menu
             tapUntil(g, yubi);
-            for (int i = 0; i < 4; i++) g.cmd("send Main/hime_menu_layer/hime_menu_def(Clone) addLv", "wait 0.5");
+            for (int i = 0; i < 4; i++) g.cmd("send Main/hime_menu_layer/hime_menu_def(Clone)/LvUpButton addLv", "wait 0.5");
             g.cmd("wait 2");
             Assert.Equal(5, g.save.tyutori_no);
             tapUntil(g, yubi);
             g.cmd("send Main showMenu 2", "wait 1");         // companions menu
             tapUntil(g, yubi);
-            g.cmd("send Main/nakama_menu_layer/nakama_menu_def(Clone) addLv", "wait 5");
+            g.cmd("send Main/nakama_menu_layer/nakama_menu_def(Clone)/LvUpButton addLv", "wait 5");
             tapUntil(g, yubi);
             g.cmd("send Main showMenu 2", "wait 1", "send Main/statu_obj/skill6 startSkill", "wait 15");
             Assert.Equal(9, g.save.tyutori_no);
@@ -146,7 +146,7 @@ public class SessionTests
     public void ProgressIsSavedEveryMinuteAndOnPauseAndComesBackOnRestart()
     {
         string dir = Game.saved(s => { s.coin = "100000"; });
-        string lv_up = "send Main/hime_menu_layer/hime_menu_def(Clone) addLv";
+        string lv_up = "send Main/hime_menu_layer/hime_menu_def(Clone)/LvUpButton addLv";
         using (Game g = new Game(dir, keep_dir: true))
         {
             g.cmd("wait 8", "send Main showMenu 1", "wait 1", lv_up, "wait 65");
