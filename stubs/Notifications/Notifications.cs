@@ -1,5 +1,6 @@
 // Stand-in for the Area730 local-notification plugin (Android, and its iOS side): nothing reaches the phone; each call
-// prints what would be scheduled (once, or repeating every so many seconds), cancelled or shown. The iOS permission is remembered for the run.
+// prints what would be scheduled (once, or repeating every so many seconds), cancelled or shown. The iOS permission
+// is remembered for the run.
 using UnityEngine;
 
 namespace Area730.Notifications
