@@ -106,37 +106,21 @@ public class ItemInfo : MonoBehaviour
 
 	public void onOkClick()
 	{
-		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
-		{
-			tap_flg = true;
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("ok").gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.onButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("info_bg").FindChild("ok").gameObject);
 	}
 
 	public void unOkClick()
 	{
-		if (tap_flg)
-		{
-			tap_flg = false;
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("ok").gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.unButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("info_bg").FindChild("ok").gameObject);
 	}
 
 	public void onNoClick()
 	{
-		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
-		{
-			tap_flg = true;
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("no").gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.onButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("info_bg").FindChild("no").gameObject);
 	}
 
 	public void unNoClick()
 	{
-		if (tap_flg)
-		{
-			tap_flg = false;
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("no").gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.unButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("info_bg").FindChild("no").gameObject);
 	}
 }

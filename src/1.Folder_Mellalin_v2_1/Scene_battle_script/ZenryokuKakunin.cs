@@ -34,42 +34,22 @@ public class ZenryokuKakunin : MonoBehaviour
 
 	public void okOnClick()
 	{
-		onClick("ok");
+		Util.onButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("obj").FindChild("ok").gameObject);
 	}
 
 	public void okUnClick()
 	{
-		unClick("ok");
+		Util.unButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("obj").FindChild("ok").gameObject);
 	}
 
 	public void noOnClick()
 	{
-		onClick("no");
+		Util.onButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("obj").FindChild("no").gameObject);
 	}
 
 	public void noUnClick()
 	{
-		unClick("no");
-	}
-
-	private void onClick(string button)
-	{
-		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
-		{
-			tap_flg = true;
-			iTween.Stop(transform.FindChild("Canvas").FindChild("obj").FindChild(button).gameObject);
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("obj").FindChild(button).gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
-		}
-	}
-
-	private void unClick(string button)
-	{
-		if (tap_flg)
-		{
-			tap_flg = false;
-			iTween.Stop(transform.FindChild("Canvas").FindChild("obj").FindChild(button).gameObject);
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("obj").FindChild(button).gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.unButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("obj").FindChild("no").gameObject);
 	}
 
 	// 召喚する（結果を出したあとは閉じる）

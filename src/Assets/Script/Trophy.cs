@@ -152,19 +152,11 @@ public class Trophy : MonoBehaviour
 
 	public void onClick()
 	{
-		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
-		{
-			tap_flg = true;
-			iTween.ScaleTo(transform.FindChild("Button").gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.onButtonClick(ref tap_flg, transform.FindChild("Button").gameObject);
 	}
 
 	public void unClick()
 	{
-		if (tap_flg)
-		{
-			tap_flg = false;
-			iTween.ScaleTo(transform.FindChild("Button").gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.unButtonClick(ref tap_flg, transform.FindChild("Button").gameObject);
 	}
 }

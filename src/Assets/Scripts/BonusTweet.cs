@@ -125,37 +125,21 @@ public class BonusTweet : MonoBehaviour
 
 	public void onTweetClick()
 	{
-		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
-		{
-			tap_flg = true;
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("tweet").gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.onButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("info_bg").FindChild("tweet").gameObject);
 	}
 
 	public void unTweetClick()
 	{
-		if (tap_flg)
-		{
-			tap_flg = false;
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("tweet").gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.unButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("info_bg").FindChild("tweet").gameObject);
 	}
 
 	public void onOkClick()
 	{
-		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
-		{
-			tap_flg = true;
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("ok").gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.onButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("info_bg").FindChild("ok").gameObject);
 	}
 
 	public void unOkClick()
 	{
-		if (tap_flg)
-		{
-			tap_flg = false;
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("ok").gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.unButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("info_bg").FindChild("ok").gameObject);
 	}
 }

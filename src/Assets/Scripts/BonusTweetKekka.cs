@@ -79,19 +79,11 @@ public class BonusTweetKekka : MonoBehaviour
 
 	public void onOkClick()
 	{
-		if (BattleManager.getInstance().getTapFlg() && !tap_flg)
-		{
-			tap_flg = true;
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("Ok").gameObject, iTween.Hash("time", 0.2f, "x", 1.1f, "y", 1.1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.onButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("info_bg").FindChild("Ok").gameObject);
 	}
 
 	public void unOkClick()
 	{
-		if (tap_flg)
-		{
-			tap_flg = false;
-			iTween.ScaleTo(transform.FindChild("Canvas").FindChild("info_bg").FindChild("Ok").gameObject, iTween.Hash("time", 0.2f, "x", 1f, "y", 1f, "easeType", iTween.EaseType.easeOutBack));
-		}
+		Util.unButtonClick(ref tap_flg, transform.FindChild("Canvas").FindChild("info_bg").FindChild("Ok").gameObject);
 	}
 }
