@@ -42,11 +42,9 @@ public class ItemInfo : MonoBehaviour
 		bg.FindChild("info").GetComponent<Text>().text = BattleManager.getInstance().getItemInfo(no);
 		bg.FindChild("icon").GetComponent<Image>().sprite = BattleManager.getInstance().item_sp[no];
 
-		bg.GetComponent<CanvasGroup>().alpha = 0;
 		BattleManager.getInstance().setTapFlg(false);
 		BattleManager.getInstance().setAttackFlg(false);
-		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1f, "time", 0.2f, "onupdate", "showStart"));
-		iTween.MoveTo(bg.gameObject, iTween.Hash("time", 0.3f, "y", 60, "easeType", iTween.EaseType.easeOutBack, "oncomplete", "showEnd", "oncompletetarget", gameObject));
+		Util.showInfoBg(gameObject);
 	}
 
 	public void showStart(float f)
@@ -92,9 +90,7 @@ public class ItemInfo : MonoBehaviour
 
 	private void hide()
 	{
-		BattleManager.getInstance().setTapFlg(false);
-		iTween.ValueTo(gameObject, iTween.Hash("delay", 0.1f, "from", 1f, "to", 0f, "time", 0.2f, "onupdate", "showStart"));
-		iTween.MoveTo(transform.FindChild("Canvas").FindChild("info_bg").gameObject, iTween.Hash("time", 0.3f, "y", 980, "easeType", iTween.EaseType.easeInBack, "oncomplete", "hideEnd", "oncompletetarget", gameObject));
+		Util.hideInfoBg(gameObject);
 	}
 
 	public void hideEnd()

@@ -30,10 +30,8 @@ public class Bonus : MonoBehaviour
 			bg.FindChild("bg2").FindChild("Text2").GetComponent<Text>().text = string.Empty;
 		}
 
-		bg.GetComponent<CanvasGroup>().alpha = 0;
 		BattleManager.getInstance().setTapFlg(false);
-		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1f, "time", 0.2f, "onupdate", "showStart"));
-		iTween.MoveTo(bg.gameObject, iTween.Hash("time", 0.3f, "y", 60, "easeType", iTween.EaseType.easeOutBack, "oncomplete", "showEnd", "oncompletetarget", gameObject));
+		Util.showInfoBg(gameObject);
 	}
 
 	public void showStart(float f)
@@ -50,10 +48,8 @@ public class Bonus : MonoBehaviour
 	{
 		if (BattleManager.getInstance().getTapFlg())
 		{
-			BattleManager.getInstance().setTapFlg(false);
 			BattleManager.getInstance().playSe(0);
-			iTween.ValueTo(gameObject, iTween.Hash("delay", 0.1f, "from", 1f, "to", 0f, "time", 0.2f, "onupdate", "showStart"));
-			iTween.MoveTo(transform.FindChild("Canvas").FindChild("info_bg").gameObject, iTween.Hash("time", 0.3f, "y", 980, "easeType", iTween.EaseType.easeInBack, "oncomplete", "hideEnd", "oncompletetarget", gameObject));
+			Util.hideInfoBg(gameObject);
 		}
 	}
 

@@ -44,9 +44,7 @@ public class BonusTweet : MonoBehaviour
 		// 参戦ボイス
 		bm.playVoice(1, no + 1, 0, 5);
 
-		bg.GetComponent<CanvasGroup>().alpha = 0;
-		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1f, "time", 0.2f, "onupdate", "showStart"));
-		iTween.MoveTo(bg.gameObject, iTween.Hash("time", 0.3f, "y", 60, "easeType", iTween.EaseType.easeOutBack, "oncomplete", "showEnd", "oncompletetarget", gameObject));
+		Util.showInfoBg(gameObject);
 
 		// チュートリアル中はシェアを出さずに自動で閉じる
 		if (bm.getSaveData().tyutori_no < 50)
@@ -106,9 +104,7 @@ public class BonusTweet : MonoBehaviour
 			return;
 		}
 		hide_flg = true;
-		BattleManager.getInstance().setTapFlg(false);
-		iTween.ValueTo(gameObject, iTween.Hash("delay", 0.1f, "from", 1f, "to", 0f, "time", 0.2f, "onupdate", "showStart"));
-		iTween.MoveTo(transform.FindChild("Canvas").FindChild("info_bg").gameObject, iTween.Hash("time", 0.3f, "y", 980, "easeType", iTween.EaseType.easeInBack, "oncomplete", "hideEnd", "oncompletetarget", gameObject));
+		Util.hideInfoBg(gameObject);
 	}
 
 	public void hideEnd()

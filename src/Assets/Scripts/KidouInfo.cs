@@ -31,12 +31,10 @@ public class KidouInfo : MonoBehaviour
 		bg.FindChild("ok").FindChild("Text").GetComponent<Text>().text = bm.getKidouInfoButtonStr(kbn);
 		bg.FindChild("close").FindChild("Text").GetComponent<Text>().text = bm.getSaveData().gengo_kbn == 1 ? "閉じる" : "Close";
 
-		bg.GetComponent<CanvasGroup>().alpha = 0;
 		bg.position = new Vector2(bg.position.x, 980);
 		bm.setTapFlg(false);
 		bm.setAttackFlg(false);
-		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1f, "time", 0.2f, "onupdate", "showStart"));
-		iTween.MoveTo(bg.gameObject, iTween.Hash("time", 0.3f, "y", 60, "easeType", iTween.EaseType.easeOutBack, "oncomplete", "showEnd", "oncompletetarget", gameObject));
+		Util.showInfoBg(gameObject);
 	}
 
 	public void showStart(float f)
@@ -64,10 +62,8 @@ public class KidouInfo : MonoBehaviour
 	{
 		if (BattleManager.getInstance().getTapFlg())
 		{
-			BattleManager.getInstance().setTapFlg(false);
 			BattleManager.getInstance().playSe(0);
-			iTween.ValueTo(gameObject, iTween.Hash("delay", 0.1f, "from", 1f, "to", 0f, "time", 0.2f, "onupdate", "showStart"));
-			iTween.MoveTo(transform.FindChild("Canvas").FindChild("info_bg").gameObject, iTween.Hash("time", 0.3f, "y", 980, "easeType", iTween.EaseType.easeInBack, "oncomplete", "hideEnd", "oncompletetarget", gameObject));
+			Util.hideInfoBg(gameObject);
 		}
 	}
 
