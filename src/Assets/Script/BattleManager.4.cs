@@ -241,17 +241,16 @@ public partial class BattleManager : MonoBehaviour
         hime_attack_cnt = (hime_attack_cnt + 1) % 6;
     }
 
-    //復元したデータを保存して画面に反映する
-    public void dataFukugen()
+    //戦闘中の仲間をすべて消す（転生と復元）
+    void delNakamaAll()
     {
-        FileController.save(save_data);
-        //前のデータの仲間を消して（転生と同じく分身も）、復元した仲間を出す（Start と同じ）
         for (int i = 0; i < 30; i++)
         {
             for (int n = 0; n < 5; n++)
             {
                 if (nakama[i, n] != null)
                 {
+                    //分身が存在したらけす
                     if (i == 5 && nakama[i, n].GetComponent<Ninja>().bunsin != null)
                     {
                         Destroy(nakama[i, n].GetComponent<Ninja>().bunsin);
@@ -260,6 +259,17 @@ public partial class BattleManager : MonoBehaviour
                     nakama[i, n] = null;
                 }
             }
+        }
+    }
+
+    //復元したデータを保存して画面に反映する
+    public void dataFukugen()
+    {
+        FileController.save(save_data);
+        //前のデータの仲間を消して、復元した仲間を出す（Start と同じ）
+        delNakamaAll();
+        for (int i = 0; i < 30; i++)
+        {
             if (save_data.nakama_lv[i] >= 1)
             {
                 addNakama(i);

@@ -423,21 +423,8 @@ public partial class BattleManager : MonoBehaviour
 		for (int i = 0; i < 30; i++)
 		{
 			save_data.nakama_lv[i] = 0;
-
-			for (int n = 0; n < 5; n++)
-			{
-				if (nakama[i, n] != null)
-				{
-					//分身が存在したらけす
-					if (i == 5 && nakama[i, n].GetComponent<Ninja>().bunsin != null)
-					{
-						Destroy(nakama[i, n].GetComponent<Ninja>().bunsin);
-					}
-					Destroy(nakama[i, n]);
-					nakama[i, n] = null;
-				}
-			}
 		}
+		delNakamaAll();
 
 		for (int i = 0; i < coin_obj.Length; i++)
 		{
