@@ -5,11 +5,20 @@ using UnityEngine;
 
 namespace Area730.Notifications
 {
+    // What both sides print for a schedule.
+    static class Printed
+    {
+        internal static void schedule(string os, int id, System.DateTime fire_time, long repeat_seconds, string title, string body, string sound)
+        {
+            Host.Log("notification: " + os + " #" + id + " at " + fire_time.ToString("yyyy-MM-dd HH:mm:ss") + (repeat_seconds > 0 ? " repeating every " + repeat_seconds + " s" : " once") + " \"" + title + "\" \"" + body + "\" sound " + sound);
+        }
+    }
+
     public static class AndroidNotifications
     {
         public static void scheduleNotification(int id, System.DateTime fire_time, long repeat_seconds, string title, string body, string sound)
         {
-            Host.Log("notification: Android #" + id + " at " + fire_time.ToString("yyyy-MM-dd HH:mm:ss") + (repeat_seconds > 0 ? " repeating every " + repeat_seconds + " s" : " once") + " \"" + title + "\" \"" + body + "\" sound " + sound);
+            Printed.schedule("Android", id, fire_time, repeat_seconds, title, body, sound);
         }
 
         public static void cancelNotification(int id)
@@ -48,7 +57,7 @@ namespace Area730.Notifications.IOS
 
         public static void scheduleNotification(int id, System.DateTime fire_time, long repeat_seconds, string title, string body, string sound)
         {
-            Host.Log("notification: iOS #" + id + " at " + fire_time.ToString("yyyy-MM-dd HH:mm:ss") + (repeat_seconds > 0 ? " repeating every " + repeat_seconds + " s" : " once") + " \"" + title + "\" \"" + body + "\" sound " + sound);
+            Printed.schedule("iOS", id, fire_time, repeat_seconds, title, body, sound);
         }
 
         public static void cancelNotification(int id)
