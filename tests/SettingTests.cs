@@ -203,8 +203,8 @@ public class SettingTests
     [Fact]
     public void J42_RestoreWithIdAndPasswordReplacesTheSaveAndMarksTheRecordUsed()
     {
-        // On the field Meido and the ninja (with her double); the record holds Meido and Sensi.
-        using (Game g = open(new Game(Game.saved(s => { s.nakama_lv[0] = 1; s.nakama_lv[5] = 1; })), false))
+        // On the field Meido and the ninja (with her double); the record holds Meido and Sensi. The enemy outlasts the test.
+        using (Game g = open(new Game(Game.saved(s => { s.nakama_lv[0] = 1; s.nakama_lv[5] = 1; s.hp = s.hp_max = "1000000000000"; })), false))
         {
             g.save.nakama_lv[5] = 0; g.save.nakama_lv[1] = 1;
             restoreRecord(g);
