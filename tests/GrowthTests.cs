@@ -16,14 +16,7 @@ public class GrowthTests
     // The game started on a prepared save (tutorial done, Japanese number grouping), the login bonus closed.
     static Game start(Action<SaveData> set)
     {
-        string dir = Game.newDir();
-        Host.DataPath = dir;
-        SaveData s = new SaveData();
-        s.tyutori_no = 100;
-        s.keta_kbn = 1;
-        set(s);
-        FileController.save(s);
-        Game g = new Game(dir);
+        Game g = new Game(Game.saved(s => { s.login_day = 0; s.keta_kbn = 1; set(s); }));
         g.cmd("wait 8", "send login_bonus_def(Clone) okTap", "wait 1");
         return g;
     }

@@ -10,10 +10,7 @@ public class SkillTests
     // Starts the game on a save past the tutorial, as `change` prepares it, and waits for the battle.
     static Game start(Action<SaveData> change)
     {
-        Game g = new Game();
-        SaveData s = new SaveData { tyutori_no = 100, user_name_flg = 1, user_name = "t" };
-        change(s);
-        FileController.save(s);
+        Game g = new Game(Game.saved(s => { s.login_day = 0; s.user_name_flg = 1; s.user_name = "t"; change(s); }));
         g.cmd("wait 8");
         return g;
     }
