@@ -74,7 +74,7 @@ public class ItemInfo : MonoBehaviour
 			bm.showTapDamage();
 			bm.saveComit();
 			bm.playSe(9);
-			hide();
+			Util.hideInfoBg(gameObject);
 		}
 	}
 
@@ -84,13 +84,8 @@ public class ItemInfo : MonoBehaviour
 		if (BattleManager.getInstance().getTapFlg())
 		{
 			BattleManager.getInstance().playSe(0);
-			hide();
+			Util.hideInfoBg(gameObject);
 		}
-	}
-
-	private void hide()
-	{
-		Util.hideInfoBg(gameObject);
 	}
 
 	public void hideEnd()
