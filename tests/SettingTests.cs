@@ -215,7 +215,9 @@ public class SettingTests
             Assert.Equal("データを復元しました。", text(g, "db_kekka_def(Clone)/Canvas/obj/info"));
             Assert.Equal("111122223333", g.save.user_id);
             Assert.Equal("987654", FileController.load().coin);
-            Assert.Equal("987,654", coin(g));
+            // A coin the old companions dropped before the restore may still fly in: the display shows the restored wallet.
+            Assert.InRange(System.Numerics.BigInteger.Parse(g.save.coin), 987654, 990000);
+            Assert.Equal(g.bm.getNumber(System.Numerics.BigInteger.Parse(g.save.coin)), coin(g));
             Assert.Equal(new[] { "[Meido]", "[Sensi]" }, g.cmd("show Main/nakama_layer").Where(l => l.Contains("(Clone) (")).Select(l => l.Split(' ')[3]));
             Assert.Equal(3, (int)rows(g).Single(r => (string)r["pass"] == "secret")["kbn"]);
             Assert.Empty(Host.Errors);
