@@ -216,8 +216,8 @@ public class SettingTests
             Assert.Equal("111122223333", g.save.user_id);
             Assert.Equal("987654", FileController.load().coin);
             // A coin the old companions dropped before the restore may still fly in: the display shows the restored wallet.
-            Assert.InRange(System.Numerics.BigInteger.Parse(g.save.coin), 987654, 990000);
-            Assert.Equal(g.bm.getNumber(System.Numerics.BigInteger.Parse(g.save.coin)), coin(g));
+            Assert.InRange(g.bm.getCoin(), 987654, 990000);
+            Assert.Equal(g.bm.getNumber(g.bm.getCoin()), coin(g));
             Assert.Equal(new[] { "[Meido]", "[Sensi]" }, g.cmd("show Main/nakama_layer").Where(l => l.Contains("(Clone) (")).Select(l => l.Split(' ')[3]));
             Assert.Equal(3, (int)rows(g).Single(r => (string)r["pass"] == "secret")["kbn"]);
             Assert.Empty(Host.Errors);
