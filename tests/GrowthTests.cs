@@ -157,6 +157,16 @@ public class GrowthTests
     }
 
     [Fact]
+    public void ACompanionSkillsTapBonusCountsItsWholePercent()
+    {
+        // Companion 1's seventh skill: every attacker +350%.
+        using (Game g = start(s => s.nakama_skill[1, 6] = 1))
+        {
+            Assert.Contains("text=\"450\"", show(g, "Main/statu_obj/tap_damage"));
+        }
+    }
+
+    [Fact]
     public void J20_ItemSummonSpendsRingsAndGivesAnItem()
     {
         using (Game g = start(s => s.kakera = 100))

@@ -315,8 +315,8 @@ public partial class BattleManager : MonoBehaviour {
 		int n2 = skill_tap_power;
 		n2 = (int)(skill_tap_power / 100.0f);
 
-		wint = Util.byBigInteger(wint, 1 + n1);
-		wint = Util.byBigInteger(wint, 1 + n2);
+		wint = Util.byBigInteger(wint, 1 + ((float)item_tap_power / 100.0f));
+		wint = Util.byBigInteger(wint, 1 + ((float)skill_tap_power / 100.0f));
 
 		if (save_data.hime_skill[9] == 1) {
 			wint = Util.byBigInteger(wint, 100.0f);
