@@ -17,6 +17,11 @@ public class ItemMenu : MonoBehaviour
 	//パラメータを設定
 	public void setParam()
 	{
+		bool summon = no == -1;
+		if (summon)
+		{
+			no = 0;
+		}
 		//アイテム名を表示
 		if (BattleManager.getInstance().getSaveData().gengo_kbn == 1)//日本語
 		{
@@ -67,7 +72,7 @@ public class ItemMenu : MonoBehaviour
 		}
 
 		//ボタンのテキストを設定
-		if (no == -1)
+		if (summon)
 		{
 			no = 0;
 			if (BattleManager.getInstance().getSaveData().gengo_kbn == 1)//日本語
