@@ -579,7 +579,8 @@ public partial class BattleManager : MonoBehaviour
             {
                 statu_obj.transform.FindChild("auto_tap_time").GetComponent<Text>().text = "AutoTap:" + Util.getTime(save_data.auto_tap_time);
             }
-            StartCoroutine(delAutoTapTime());
+            StopCoroutine("delAutoTapTime");
+            StartCoroutine("delAutoTapTime");
 
         }
         else
@@ -634,7 +635,8 @@ public partial class BattleManager : MonoBehaviour
             {
                 statu_obj.transform.FindChild("bai_coin_time").GetComponent<Text>().text = "Coin X ２　:" + Util.getTime(save_data.bai_coin_time);
             }
-            StartCoroutine(delBaiCoinTime());
+            StopCoroutine("delBaiCoinTime");
+            StartCoroutine("delBaiCoinTime");
 
         }
         else
