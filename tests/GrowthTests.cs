@@ -157,6 +157,19 @@ public class GrowthTests
     }
 
     [Fact]
+    public void TapPowerStopsAtLv1000UntilTheLastSkillIsLearnt()
+    {
+        string coin = "1" + new string('0', 80);
+        using (Game g = start(s => { s.coin = coin; s.hime_lv[0] = 1000; }))
+        {
+            g.cmd("send Main showMenu 1", "wait 1", "send " + HIME + "/LvUpButton addLv", "wait 1");
+            Assert.Contains("レベル最大", show(g, HIME + "/LvUpButton/lv_up"));
+            Assert.Equal(1000, g.save.hime_lv[0]);
+            Assert.Equal(coin, g.save.coin);
+        }
+    }
+
+    [Fact]
     public void ACompanionSkillsTapBonusCountsItsWholePercent()
     {
         // Companion 1's seventh skill: every attacker +350%.

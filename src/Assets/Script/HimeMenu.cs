@@ -191,7 +191,9 @@ public class HimeMenu : MonoBehaviour
 			{
 				if (no == 0)
 				{
-					if (BattleManager.getInstance().getSaveData().hime_lv[0] >= 6000)
+					if ((BattleManager.getInstance().getSaveData().hime_lv[0] >= 6000)
+						|| ((BattleManager.getInstance().getHimeLv(0) >= 1000)
+							&& (BattleManager.getInstance().getSaveData().hime_skill[9] == 0)))
 					{
 						return;
 					}
