@@ -172,6 +172,12 @@ public class DeadlyAsasin : MonoBehaviour
         }
         yield return new WaitForSeconds(0.5f);
 
+        //2本目のナイフを消去
+        for (int i = 0; i < knife2.Length; i++)
+        {
+            Destroy(knife2[i]);
+        }
+
         gameObject.transform.localPosition = new Vector2(500, 0);
         gameObject.transform.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
         Vector3[] path2;
