@@ -132,6 +132,20 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheVideoChestsAutoTapPrizeIsKept()
+    {
+        using (Game g = start())
+        {
+            g.cmd("wait 243");
+            UnityEngine.Random.InitState(4);
+            g.cmd("tap " + pos(g, "takara_tujo_def(Clone)", "[TakaraTujo]"), "wait 1");
+            Assert.Contains("オートタップ攻撃", text(g, "takara_kakunin_def(Clone)/Canvas/info_bg/Image/text2"));
+            g.cmd("send takara_kakunin_def(Clone) okTap", "wait 1.5");
+            Assert.InRange(g.save.auto_tap_time, 1790, 1800);
+        }
+    }
+
+    [Fact]
     public void AnEnemyIsNotHurtWhileAppearingNorBeatenWhileItMustNotBe()
     {
         using (Game g = start(60))

@@ -68,6 +68,7 @@ public class TakaraKakunin : MonoBehaviour
 					break;
 				}else{
 					no = 4;				// オート時間増
+					break;
 				}
 			}else if(rn < 8500){		// 10%
 				// 獲得コインアップ時間が残っている場合は抜ける
@@ -75,6 +76,7 @@ public class TakaraKakunin : MonoBehaviour
 					break;
 				}else{
 					no = 5;				// 獲得コイン２倍時間増
+					break;
 				}
 			}else{						// 15%
 				no = 6;					// 覚醒石
