@@ -323,6 +323,9 @@ public class GatyaStart : MonoBehaviour
 
     public void dropEnd()
     {
+        if (drop_end_flg) return;
+        drop_end_flg = true;
+
         gameObject.transform.FindChild("Canvas").FindChild("Button").FindChild("daia").gameObject.transform.position = new Vector2(0, 60);
         gameObject.transform.FindChild("Canvas").FindChild("Button").gameObject.transform.position = gameObject.transform.FindChild("Canvas").FindChild("Button").FindChild("daia").gameObject.transform.position;
 
@@ -976,6 +979,8 @@ public class GatyaStart : MonoBehaviour
     int wlv = 0;
 
     bool review_flg = false;
+
+    private bool drop_end_flg = false;
 
     private bool star_flg1;
     private bool star_flg2;
