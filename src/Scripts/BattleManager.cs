@@ -384,7 +384,7 @@ public partial class BattleManager : MonoBehaviour
 			if(mode == 1){
 				dataBackUp(0);
 			}else if(mode == 2){
-				dataBackUp2(0,select_id);
+				dataBackUp(0);
 			//バックアップ3は、復記のデータ
 			}
 		});		
