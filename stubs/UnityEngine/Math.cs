@@ -56,6 +56,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Clamp01(float v) { return v < 0f ? 0f : (v > 1f ? 1f : v); }
+        public static int Min(int a, int b) { return a < b ? a : b; }
     }
 
     public static class Random

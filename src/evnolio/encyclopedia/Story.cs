@@ -104,7 +104,8 @@ public class Story : MonoBehaviour
 			uiText.text = currentText.Substring(0, displayCharacterCount);
 
 			if (event_message_flg == true) {
-				GameObject.Find ("message_bg").transform.FindChild ("Text1").GetComponent<Text> ().text = "ノーブルスラッシュ！！！！！".Substring(0, displayCharacterCount);
+				string event_text = "ノーブルスラッシュ！！！！！";
+				GameObject.Find ("message_bg").transform.FindChild ("Text1").GetComponent<Text> ().text = event_text.Substring(0, Mathf.Min(displayCharacterCount, event_text.Length));
 			}
 			uiText.text =uiText.text.Replace ("n", "\r\n");
 			lastUpdateCharacter = displayCharacterCount;
