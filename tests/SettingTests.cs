@@ -177,6 +177,24 @@ public class SettingTests
         }
     }
 
+    [Fact]
+    public void CloudSaveAndLoadDialogsCloseWhenTheServerGivesNoReply()
+    {
+        using (Game g = open(new Game()))
+        {
+            g.cmd("send " + S + " saveTap", "wait 1");
+            File.WriteAllText(Path.Combine(g.dir, "ncmb.json"), "{ not json");
+            foreach (string tap in new[] { "save", "load" })
+            {
+                g.cmd("send save_load_def(Clone) " + tap + "Tap", "wait 6");
+                Assert.StartsWith("通信に失敗しました", text(g, tap + "_kakunin(Clone)/Canvas/obj/info"));
+                g.cmd("send " + tap + "_kakunin(Clone)/Canvas/obj/close hideObj", "wait 1");
+                Assert.Null(g.root(tap + "_kakunin(Clone)"));
+            }
+            Assert.True(g.bm.getTapFlg());
+        }
+    }
+
     // A restore record for ID 111122223333 and password "secret", as the operator enters it: this save's backup with
     // 987654 coins (and the untouched end_time of a save never paused).
     static void restoreRecord(Game g)

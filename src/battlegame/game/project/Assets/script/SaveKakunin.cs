@@ -39,7 +39,7 @@ public class SaveKakunin : MonoBehaviour {
 		
 		BattleManager.getInstance().setTapFlg(true);
 		if(kbn == -1){
-			gameObject.transform.FindChild("Canvas").FindChild("obj").FindChild("close").gameObject.SetActive(false);
+			gameObject.transform.FindChild("Canvas").FindChild("obj").FindChild("close").gameObject.SetActive(true);
 			gameObject.transform.FindChild("Canvas").FindChild("obj").FindChild("zenkai").gameObject.SetActive(false);
 			gameObject.transform.FindChild("Canvas").FindChild("obj").FindChild("info").GetComponent<Text>().text = "通信に失敗しました\n通信環境を確認してから\nもう一度試してください。";
 		}
