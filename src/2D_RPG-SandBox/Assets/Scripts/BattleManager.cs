@@ -309,12 +309,6 @@ public partial class BattleManager : MonoBehaviour {
 
 		BigInteger wint = getHimeLvDamage(lv);
 
-		int n1 = item_tap_power;
-		n1 = (int)(n1 / 100.0f);
-
-		int n2 = skill_tap_power;
-		n2 = (int)(skill_tap_power / 100.0f);
-
 		wint = Util.byBigInteger(wint, 1 + ((float)item_tap_power / 100.0f));
 		wint = Util.byBigInteger(wint, 1 + ((float)skill_tap_power / 100.0f));
 
