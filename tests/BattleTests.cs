@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using BigInteger = System.Numerics.BigInteger;
 
-// The battle: tap attacks, drops, stages and bosses, the free and the video treasure chests (J08-J10, J14, J15).
+// The battle: tap attacks, drops, stages and bosses, the free and the video treasure chests.
 public class BattleTests
 {
     // A player past the tutorial who already had today's login bonus, Iris at level lv; Main is up.
@@ -32,7 +32,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J08_EachTapHurtsTheEnemyAndRaisesTheCombo()
+    public void EachTapHurtsTheEnemyAndRaisesTheCombo()
     {
         using (Game g = start())
         {
@@ -54,7 +54,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J09_TappingADroppedCoinPutsItInTheWallet()
+    public void TappingADroppedCoinPutsItInTheWallet()
     {
         using (Game g = start())
         {
@@ -68,7 +68,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J10_TenFightsThenABossThenTheNextStage()
+    public void TenFightsThenABossThenTheNextStage()
     {
         using (Game g = start(60))
         {
@@ -94,7 +94,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J14_TheTravellersChestPaysCoinsAndStones()
+    public void TheTravellersChestPaysCoinsAndStones()
     {
         using (Game g = start())
         {
@@ -112,7 +112,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J15_TheVideoChestPaysThePrizeAfterTheAd()
+    public void TheVideoChestPaysThePrizeAfterTheAd()
     {
         using (Game g = start())
         {

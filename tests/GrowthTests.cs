@@ -5,7 +5,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-// Growth jobs J16-J23: the princess's level and skills, companions, status panels, item summon, Princess Chance,
+// Growth: the princess's level and skills, companions, status panels, item summon, Princess Chance,
 // items and reincarnation, as a player runs them from the menus.
 public class GrowthTests
 {
@@ -58,7 +58,7 @@ public class GrowthTests
     }
 
     [Fact]
-    public void J16_TapPowerLevelsUpForCoinsOneOrManyAtOnce()
+    public void TapPowerLevelsUpForCoinsOneOrManyAtOnce()
     {
         using (Game g = start(s => s.coin = "100000"))
         {
@@ -78,7 +78,7 @@ public class GrowthTests
     }
 
     [Fact]
-    public void J17_SkillRowUnlocksTheSkillButton()
+    public void SkillRowUnlocksTheSkillButton()
     {
         using (Game g = start(s => { s.coin = "20000"; s.hime_lv[0] = 9; }))
         {
@@ -96,7 +96,7 @@ public class GrowthTests
     }
 
     [Fact]
-    public void J18_FirstHireSpawnsTheCompanionAndOffersTheShareBonus()
+    public void FirstHireSpawnsTheCompanionAndOffersTheShareBonus()
     {
         using (Game g = start(s => s.coin = "100000"))
         {
@@ -117,7 +117,7 @@ public class GrowthTests
     }
 
     [Fact]
-    public void J19_StatusPanelsShowStatsAndSellSkillsAndRanks()
+    public void StatusPanelsShowStatsAndSellSkillsAndRanks()
     {
         using (Game g = start(s => { s.coin = "100000000000"; s.hime_lv[0] = 50; s.nakama_lv[0] = 10; s.daia = 1000; }))
         {
@@ -180,7 +180,7 @@ public class GrowthTests
     }
 
     [Fact]
-    public void J20_ItemSummonSpendsRingsAndGivesAnItem()
+    public void ItemSummonSpendsRingsAndGivesAnItem()
     {
         using (Game g = start(s => s.kakera = 100))
         {
@@ -215,7 +215,7 @@ public class GrowthTests
     }
 
     [Fact]
-    public void J20_FullSummonSpendsTheRingsOfEverySummonTheyPayFor()
+    public void FullSummonSpendsTheRingsOfEverySummonTheyPayFor()
     {
         using (Game g = start(s => { for (int i = 0; i < 29; i++) s.item_lv[i] = 1; s.kakera = 2000; }))
         {
@@ -241,7 +241,7 @@ public class GrowthTests
     }
 
     [Fact]
-    public void J21_PrincessChanceShowsTheRingsCreditedAtTheSummon()
+    public void PrincessChanceShowsTheRingsCreditedAtTheSummon()
     {
         using (Game g = start(s => s.kakera = 100))
         {
@@ -276,7 +276,7 @@ public class GrowthTests
     }
 
     [Fact]
-    public void J22_ItemListDismantleAndEffectTotals()
+    public void ItemListDismantleAndEffectTotals()
     {
         using (Game g = start(s => { s.item_lv[0] = 2; s.item_lv[10] = 1; }))
         {
@@ -303,7 +303,7 @@ public class GrowthTests
     }
 
     [Fact]
-    public void J23_ReincarnationResetsProgressAndGivesRingsAndItems()
+    public void ReincarnationResetsProgressAndGivesRingsAndItems()
     {
         using (Game g = start(prepareTensei))
         {

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Trophies, rankings, story chapters, ending, review prompt, presents and statistics (jobs J29-J35).
+// Trophies, rankings, story chapters, ending, review prompt, presents and statistics.
 public class MetaTests
 {
     const string SETTING = "Main/Setting/Canvas/setting";
@@ -50,7 +50,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J29_TrophyRewardIsClaimedOnceAndMovesToTheNextTier()
+    public void TrophyRewardIsClaimedOnceAndMovesToTheNextTier()
     {
         using (Game g = start(s => s.tap_cnt = 150))
         {
@@ -94,7 +94,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J30_RankingListsOtherPlayersWithThePlayersOwnRowInPlace()
+    public void RankingListsOtherPlayersWithThePlayersOwnRowInPlace()
     {
         using (Game g = start(s => { s.tap_cnt = 200; s.max_stage = 50; }, players()))
         {
@@ -117,7 +117,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J30_OwnRankBelowTheListCountsOnlyHigherAutoBackups()
+    public void OwnRankBelowTheListCountsOnlyHigherAutoBackups()
     {
         using (Game g = start(s => s.tap_cnt = 200, players()))
         {
@@ -130,7 +130,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J30_OwnRankQueryFailingStillLetsTheRankingClose()
+    public void OwnRankQueryFailingStillLetsTheRankingClose()
     {
         using (Game g = start(s => s.tap_cnt = 200, players()))
         {
@@ -146,7 +146,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J31_ChapterAfterItsBossThenReplayFromTheStoryMenu()
+    public void ChapterAfterItsBossThenReplayFromTheStoryMenu()
     {
         using (Game g = start(s => boss(s, 3, 0)))
         {
@@ -171,7 +171,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J32_LastChapterRollsTheCreditsThenTheEpilogue()
+    public void LastChapterRollsTheCreditsThenTheEpilogue()
     {
         using (Game g = start(s => boss(s, 110, 11)))
         {
@@ -193,7 +193,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J33_ReviewPromptAfterAChapterAndTheRateButton()
+    public void ReviewPromptAfterAChapterAndTheRateButton()
     {
         using (Game g = start(s => boss(s, 10, 1)))
         {
@@ -214,7 +214,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J34_OperatorsPresentIsCreditedOnce()
+    public void OperatorsPresentIsCreditedOnce()
     {
         string def = "{\"game_def\": [{\"kbn\": \"10\", \"kbn2\": \"1\", \"kbn3\": \"0\", \"data\": \"100\", \"data2\": \"Thank you for playing!\"}]}";
         Game g = start(s => s.daia = 5, def, keep_dir: true);
@@ -241,7 +241,7 @@ public class MetaTests
     }
 
     [Fact]
-    public void J35_StatisticsScreenShowsTheLifetimeCounts()
+    public void StatisticsScreenShowsTheLifetimeCounts()
     {
         using (Game g = start(s => { s.tap_cnt = 1234; s.del_enemy_cnt = 56; s.play_time = 3600; }))
         {

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The Setting screen (top bar's setting button) and its dialogs: jobs J36-J43.
+// The Setting screen (top bar's setting button) and its dialogs.
 public class SettingTests
 {
     const string S = "Main/Setting/Canvas/setting";
@@ -37,7 +37,7 @@ public class SettingTests
     }
 
     [Fact]
-    public void J36_SoundSettingsSetTheVolumesAndPlayTheChosenBgm()
+    public void SoundSettingsSetTheVolumesAndPlayTheChosenBgm()
     {
         using (Game g = open(new Game()))
         {
@@ -59,7 +59,7 @@ public class SettingTests
     }
 
     [Fact]
-    public void J37_DisplayAndLanguageSettingsAreKeptAfterARestart()
+    public void DisplayAndLanguageSettingsAreKeptAfterARestart()
     {
         string dir = Game.newDir();
         using (Game g = open(new Game(dir, keep_dir: true)))
@@ -83,7 +83,7 @@ public class SettingTests
     }
 
     [Fact]
-    public void J38_VoiceSettingSwitchesACategoryOffAndTheGalleryPlaysAnUnlockedVoice()
+    public void VoiceSettingSwitchesACategoryOffAndTheGalleryPlaysAnUnlockedVoice()
     {
         using (Game g = open(new Game()))
         {
@@ -98,7 +98,7 @@ public class SettingTests
     }
 
     [Fact]
-    public void J39_AVoiceAlarmIsScheduledDeletedAndCancelledWhenNotificationsGoOff()
+    public void AVoiceAlarmIsScheduledDeletedAndCancelledWhenNotificationsGoOff()
     {
         using (Game g = open(new Game()))
         {
@@ -137,7 +137,7 @@ public class SettingTests
     }
 
     [Fact]
-    public void J40_RenameShowsTheNewNameBesideTheUserId()
+    public void RenameShowsTheNewNameBesideTheUserId()
     {
         using (Game g = open(new Game()))
         {
@@ -151,7 +151,7 @@ public class SettingTests
     }
 
     [Fact]
-    public void J41_ManualCloudSaveKeepsItsRecordTheLoadBringsItBackAndPauseBacksUp()
+    public void ManualCloudSaveKeepsItsRecordTheLoadBringsItBackAndPauseBacksUp()
     {
         using (Game g = open(new Game()))
         {
@@ -219,7 +219,7 @@ public class SettingTests
     }
 
     [Fact]
-    public void J42_RestoreWithIdAndPasswordReplacesTheSaveAndMarksTheRecordUsed()
+    public void RestoreWithIdAndPasswordReplacesTheSaveAndMarksTheRecordUsed()
     {
         // On the field Meido and the ninja (with her double); the record holds Meido and Sensi. The enemy outlasts the test.
         using (Game g = open(new Game(Game.saved(s => { s.nakama_lv[0] = 1; s.nakama_lv[5] = 1; s.hp = s.hp_max = "1000000000000"; })), false))
@@ -259,7 +259,7 @@ public class SettingTests
     }
 
     [Fact]
-    public void J43_HelpLegalAndInfoPagesOpenAndPrintTheirAddresses()
+    public void HelpLegalAndInfoPagesOpenAndPrintTheirAddresses()
     {
         using (Game g = open(new Game()))
         {

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Shop, video ads, purchases, passive ads and sharing (jobs J24-J28).
+// Shop, video ads, purchases, passive ads and sharing.
 public class ShopTests
 {
     const string SHOP = "Main/shop_menu_layer/shop_menu_def(Clone)";
@@ -59,7 +59,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void J24_EachGoodDoesItsEffectAndCostsItsStones()
+    public void EachGoodDoesItsEffectAndCostsItsStones()
     {
         using (Game g = start(s => { s.hime_lv[1] = 1; s.hime_skill_hatudou[0] = DateTime.Now; s.nakama_lv[0] = 1; }))
         {
@@ -117,7 +117,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void J25_VideoAdGivesStonesThenCoolsDown()
+    public void VideoAdGivesStonesThenCoolsDown()
     {
         using (Game g = start())
         {
@@ -151,7 +151,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void J26_PaidStonePackIsCredited()
+    public void PaidStonePackIsCredited()
     {
         using (Game g = start())
         {
@@ -212,7 +212,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void J27_AdsForAPlayerWhoHasNotPaidOnly()
+    public void AdsForAPlayerWhoHasNotPaidOnly()
     {
         string rows = def(1, 0, "100") + "," + def(2, 1, "3");
         foreach (int banner_kbn in new int[] { 0, 1 })
@@ -229,7 +229,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void J28_ShareGivesTheBonusOncePer24Hours()
+    public void ShareGivesTheBonusOncePer24Hours()
     {
         using (Game g = start())
         {

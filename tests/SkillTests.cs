@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using BigInteger = System.Numerics.BigInteger;
 
-// J11 companions' attacks, J12 princess skills, J13 the companions' deadly combo.
+// Companions' attacks, princess skills, the companions' deadly combo.
 public class SkillTests
 {
     // Starts the game on a save past the tutorial, as `change` prepares it, and waits for the battle.

@@ -313,7 +313,7 @@ namespace UnityEngine
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
     }
 
-    // The blank placeholders that stand for what a scene or prefab would hold (DESIGN.md), and prefab copies.
+    // The blank placeholders that stand for what a scene or prefab would hold, and prefab copies.
     static class Placeholders
     {
         // One length for a public array that the scene would fill: it covers every index the game's code uses.
