@@ -62,7 +62,7 @@ public partial class BattleManager : MonoBehaviour
 							kidou_info_file_name = def_data3;
 							kidou_info_button_str = def_data4;
 							if(getKidouInfoFileName() != String.Empty){
-								StartCoroutine(setDbDprite(getKidouInfoFileName()));
+								StartCoroutine(setDbSprite(getKidouInfoFileName()));
 							}
 							info_flg = true;
 						}
@@ -632,7 +632,7 @@ public partial class BattleManager : MonoBehaviour
 		}
 	}
 
-	IEnumerator aaa(){
+	IEnumerator addTestRankingUsers(){
 		yield return new WaitForSeconds(5);
 		for(int i=0;i<200;i++){
 			save_data.tap_cnt = UnityEngine.Random.Range(100,10000);

@@ -162,7 +162,7 @@ public partial class BattleManager : MonoBehaviour
     }
 
     //起動時情報の画像を取ってくる
-    IEnumerator setDbDprite(string file_name)
+    IEnumerator setDbSprite(string file_name)
     {
         WWW www = new WWW("https://game.example/" + file_name);
         yield return www;

@@ -1360,7 +1360,7 @@ public partial class BattleManager : MonoBehaviour
 								//TOP選択
 								if (getKidouInfoFileName() != string.Empty)
 								{
-									StartCoroutine(setDbDprite(getKidouInfoFileName()));
+									StartCoroutine(setDbSprite(getKidouInfoFileName()));
 								}
 
 								info_flg = true;

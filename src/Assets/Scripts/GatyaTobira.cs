@@ -246,7 +246,7 @@ public class GatyaTobira : MonoBehaviour {
 			iTween.MoveTo (
 				transform.FindChild ("tobira").FindChild ("left").gameObject,
 				iTween.Hash (
-					"time", 0.05f, "x",  - 199 - r, 	"islocal", true, "easeType", iTween.EaseType.linear, "oncompletetarget", this.gameObject, "oncomplete", "aaa"
+					"time", 0.05f, "x",  - 199 - r, 	"islocal", true, "easeType", iTween.EaseType.linear, "oncompletetarget", this.gameObject, "oncomplete", "tobiraOpenEnd"
 				)
 			);
 			iTween.MoveTo (
@@ -487,7 +487,7 @@ public class GatyaTobira : MonoBehaviour {
 		}
 	}
 
-	public void aaa(){
+	public void tobiraOpenEnd(){
 		iTween.Stop (transform.FindChild ("tobira").FindChild ("left").gameObject);
 		iTween.Stop (transform.FindChild ("tobira").FindChild ("right").gameObject);
 		iTween.MoveTo (
