@@ -74,7 +74,6 @@ public class ItemMenu : MonoBehaviour
 		//ボタンのテキストを設定
 		if (summon)
 		{
-			no = 0;
 			if (BattleManager.getInstance().getSaveData().gengo_kbn == 1)//日本語
 			{
 				transform.FindChild("button").FindChild("Text").GetComponent<Text>().text = "アイテム召喚";

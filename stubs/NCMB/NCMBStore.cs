@@ -166,7 +166,7 @@ namespace NCMB
                     return null;
                 case JTokenType.Integer:
                     object n = ((JValue)t).Value;
-                    return n is long ? n : (object)n.ToString();
+                    return n is long ? n : n.ToString();
                 default:
                     return Normalize(((JValue)t).Value);
             }

@@ -358,8 +358,7 @@ namespace UnityEngine.SceneManagement
         // The load itself happens when activation is allowed (Host.RegisterScene holds each scene's setup).
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            AsyncOperation op = new AsyncOperation { scene = sceneName };
-            return op;
+            return new AsyncOperation { scene = sceneName };
         }
     }
 }

@@ -326,7 +326,7 @@ public partial class BattleManager : MonoBehaviour
     void setLocalTuti(Action<int> cancel, Action<int, DateTime, long, string, string, string> schedule)
     {
         long now = DateTimeOffset.Now.ToUnixTimeSeconds();
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < Const.ALERM_CNT; i++)
         {
             cancel(838860 + i);
             if (save_data.alerm_kbn[i] == 0 && save_data.alerm_time_one_time[i] != 0 && save_data.alerm_time_one_time[i] <= now)
