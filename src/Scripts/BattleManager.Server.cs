@@ -89,7 +89,7 @@ public partial class BattleManager : MonoBehaviour
 	}
 
 
-	public bool getBonus(){
+	public void getBonus(Action<bool> kekka){
 		bool flg = false;
 		bonus_daia_cnt = 0;
 		bonus_daia_str = String.Empty;
@@ -120,9 +120,11 @@ public partial class BattleManager : MonoBehaviour
 						}
 					}
 				}
+				kekka(flg);
 			});
+		}else{
+			kekka(flg);
 		}
-		return flg;
 	}
 
 	public int getBonusDaiaCnt(){
